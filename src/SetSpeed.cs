@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class SetSpeed : MonoBehaviour {
+
+	public Rotation rotation;
+	public float maxAngularSpeed = 720;
+	
+	RGKCar_Engine engine;
+	
+	void Start(){
+		engine = GetComponent<RGKCar_Engine>();
+	}
+	
+	void Update () {
+		if(rotation && engine){
+			// Lerp clamps: 50 km/h gives 360 by default, and 100 km/h or more gives the maximum.
+			rotation.rotateSpeed = Mathf.Lerp(0, maxAngularSpeed, engine.SpeedAsKM/100);
+		}
+	}
+}
