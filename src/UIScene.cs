@@ -126,7 +126,7 @@ public class UIScene : Singleton<UIScene>{
 		
 		RGKCar_Setup car = currentCar.GetComponent<RGKCar_Setup>();
 		// Large cars are shown at 85% scale.
-		if(car.carSize == RGKCarSize.Large){
+		if(car.carSize == CarSize.Big){
 			currentCar.localScale = new Vector3(0.85f, 0.85f, 0.85f);
 		}
 		else{

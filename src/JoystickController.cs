@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Records the touch position in the parent's local space while the joystick is pressed or dragged.
+/// The match's joystick: records the touch position in the parent's local space while it is pressed
+/// or dragged, and gives the drag as a direction of at most length one.
 /// </summary>
-public class Joystic : MonoBehaviour
+public class JoystickController : MonoBehaviour
 {
     public float halfRadius = 60f;
     public Vector2 currentNPosition;
@@ -34,6 +35,10 @@ public class Joystic : MonoBehaviour
         {
             SetPos();
         }
+        else
+        {
+            currentNPosition = Vector2.zero;
+        }
     }
 
     private void SetPos()
@@ -41,6 +46,17 @@ public class Joystic : MonoBehaviour
         touch = UICamera.currentTouch;
         touchPos = m_parent.InverseTransformPoint(touch.pos);
         print(touchPos);
+        // The stick's direction, one at the edge of halfRadius and no further.
+        currentNPosition = (touchPos - _center) * _OneOverHalfRadius;
+        if (currentNPosition.sqrMagnitude > 1f)
+        {
+            currentNPosition = currentNPosition.normalized;
+        }
+    }
+
+    public void SetVisible(bool visible)
+    {
+        gameObject.SetActiveRecursively(visible);
     }
     
     private void OnDrag (Vector2 delta)

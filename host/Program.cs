@@ -1,0 +1,11 @@
+using System;
+
+namespace GameHost
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LeagueMenuView : WindowView
+{
+	public GameObject backBt;
+	public UILabel[] cupsNum;
+	public GameObject[] menuButton;
+}

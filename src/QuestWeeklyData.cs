@@ -1,0 +1,16 @@
+[System.Serializable]
+public class QuestWeeklyData{
+	///<summary>任务说明 {0}为目标数值</summary>
+	public string content;
+	///<summary>任务类型 QuestType</summary>
+	public int type;
+	///<summary>目标数值</summary>
+	public int value;
+	///<summary>奖励螺丝</summary>
+	public int reward;
+	//* 每周任务
+	public static QuestWeeklyData[] LoadData()
+	{
+		return (QuestWeeklyData[])CSVReader.GetObects(typeof(QuestWeeklyData), "Assets/csv/quest_weekly.csv");
+	}
+}

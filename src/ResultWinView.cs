@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResultWinView : WindowView
+{
+	public GameObject nextBt;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SelectWeaponView : WindowView
+{
+	public WeaponItem[] weaponItems;
+	public GameObject closeBt;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SettingView : WindowView
+{
+	public GameObject closeBt;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StoryModeChapterView : WindowView
+{
+	public GameObject[] chapterItems;
+}

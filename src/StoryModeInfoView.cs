@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StoryModeInfoView : WindowView
+{
+	public GameObject nextBt;
+	public GameObject selectWeapon;
+}

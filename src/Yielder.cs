@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Hands out one cached WaitForSeconds per duration.
+/// </summary>
+public class Yielder
+{
+	static Dictionary<float, WaitForSeconds> waits = new Dictionary<float, WaitForSeconds>();
+
+	public static WaitForSeconds GetWaitForSeconds(float seconds)
+	{
+		WaitForSeconds wait;
+		if (!waits.TryGetValue(seconds, out wait))
+		{
+			wait = new WaitForSeconds(seconds);
+			waits[seconds] = wait;
+		}
+		return wait;
+	}
+}
