@@ -5,5 +5,22 @@ using UnityEngine;
 /// </summary>
 public class AchievementItem : MonoBehaviour
 {
-	public static bool IsAchievementFinished() { throw new System.NotImplementedException("owed to issue 14, quests"); }
+	/// <summary>
+	/// True while a finished quest's reward is not claimed.
+	/// </summary>
+	public static bool IsAchievementFinished()
+	{
+		PlayerData p = Singleton<GameDataManager>.Instance.playerData;
+		for (int i = 0; i < p.dailyQuestType.Length; i++)
+		{
+			if (!p.dailyQuestGot[i] && p.dailyQuestNum[i] >= CSVData.instance.questDailyData[p.dailyQuestType[i]].value)
+				return true;
+		}
+		for (int i = 0; i < p.weeklyQuestType.Length; i++)
+		{
+			if (!p.weeklyQuestGot[i] && p.weeklyQuestNum[i] >= CSVData.instance.questWeeklyData[p.weeklyQuestType[i]].value)
+				return true;
+		}
+		return false;
+	}
 }

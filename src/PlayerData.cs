@@ -68,10 +68,13 @@ public class PlayerData
 	public MatchInfo[] deathCup = new MatchInfo[7];
 
 	/// <summary>
-	/// Rows of the quest tables given to the player, and the progress of each.
+	/// Rows of the quest tables given to the player, the progress of each, and whether its reward
+	/// was claimed.
 	/// </summary>
 	public int[] dailyQuestType = new int[3];
 	public int[] dailyQuestNum = new int[3];
+	public bool[] dailyQuestGot = new bool[3];
 	public int[] weeklyQuestType = new int[3];
 	public int[] weeklyQuestNum = new int[3];
+	public bool[] weeklyQuestGot = new bool[3];
 }

@@ -45,13 +45,13 @@ namespace UnityEngine
             switch (className + "." + method)
             {
                 case "org.roid.sharp.ILBridge.getMediaFlag": return 0;
-                case "org.roid.sharp.ILBridge.exit": Application.Quit(); return null;
                 case "android.app.Activity.getApplicationContext": return new AndroidJavaObject("android.content.Context");
                 case "android.app.Activity.runOnUiThread": ((AndroidJavaRunnable)args[0])(); return null;
                 case "android.widget.Toast.makeText": return new AndroidJavaObject("android.widget.Toast", ((AndroidJavaObject)args[1]).value);
                 case "android.widget.Toast.show": Debug.Log("Toast: " + value); return null;
             }
             Debug.Log("[" + className + "] " + method);
+            if (className + "." + method == "org.roid.sharp.ILBridge.exit") Application.Quit();
             return null;
         }
     }

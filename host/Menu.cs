@@ -1,0 +1,158 @@
+using System;
+using UnityEngine;
+
+namespace GameHost
+{
+	/// <summary>
+	/// The menu scene UI and the prefabs the menu loads: window views, cars and their parts.
+	/// </summary>
+	static class Menu
+	{
+		static readonly WindowName[] windows =
+		{
+			WindowName.MainWin, WindowName.GarageWin, WindowName.DailyBonusWin, WindowName.LuckyWheelWin,
+			WindowName.SaleWin, WindowName.AchievementWin, WindowName.SettingWin, WindowName.ExitWin,
+			WindowName.QuickPlayWin, WindowName.StoryModeChapterWin, WindowName.StoryModeLevelWin,
+			WindowName.StoryModeInfoWin, WindowName.SelectWeapon, WindowName.LeagueMenuWin,
+			WindowName.ChampionShipWin, WindowName.ChampionShipInfoWin,
+		};
+
+		public static void BuildScene()
+		{
+			Managers();
+			GameObject root = new GameObject("UIRoot");
+			root.AddComponent<UIRoot>();
+			GameObject cam = Build.Child(root, "Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.AddComponent<UICamera>().enabled = false;
+			Animation garageMove = Build.Add<Animation>(cam);
+			Build.Child(root, "UIManager").AddComponent<UIManager>();
+			Build.Fill(Build.Child<VideoReward>(Build.Child(root, "VideoAds"), "VideoReward"));
+			Windows(root, windows);
+
+			UIScene scene = new GameObject("UIScene").AddComponent<UIScene>();
+			scene.mainCamera = garageMove;
+			scene.carRoot = Build.Child(scene.gameObject, "carRoot").transform;
+			scene.carRotation = scene.carRoot.gameObject.AddComponent<CarRotation>();
+			scene.moodBox = Build.Child(scene.gameObject, "moodBox");
+			GameObject weapon = Build.Child(scene.moodBox, "weapon");
+			weapon.AddComponent<Renderer>();
+			weapon.AddComponent<LoadWeaponTexture>();
+			scene.moodBox.SetActive(false);
+			scene.buyCarEffect = Build.Child(scene.gameObject, "buyCarEffect").AddComponent<ParticleSystem>();
+			scene.buyCarEffect.gameObject.SetActive(false);
+
+			new GameObject("VideoAdsManager").AddComponent<VideoAdsManager>();
+		}
+
+		/// <summary>
+		/// The managers both scenes carry; GameDataManager first, as the others read its record.
+		/// </summary>
+		public static void Managers()
+		{
+			new GameObject("GameDataManager").AddComponent<GameDataManager>();
+			new GameObject("EventManager").AddComponent<EventManager>();
+			new GameObject("AudioManager").AddComponent<AudioManager>();
+			new GameObject("TutorialManager").AddComponent<TutorialManager>();
+		}
+
+		/// <summary>
+		/// One object a window, carrying its WindowBase and its name; the view loads on first Show.
+		/// </summary>
+		public static void Windows(GameObject root, WindowName[] names)
+		{
+			foreach (WindowName name in names)
+			{
+				GameObject go = Build.Child(root, name.ToString());
+				WindowBase win = (WindowBase)go.AddComponent(typeof(WindowBase).Assembly.GetType(name.ToString()));
+				win.winName = name;
+			}
+		}
+
+		static T View<T>(WindowName name) where T : WindowView
+		{
+			T view = new GameObject(name.ToString()).AddComponent<T>();
+			Engine.RegisterResource("UI/" + name, view.gameObject);
+			return view;
+		}
+
+		/// <summary>
+		/// Buttons that fire UIButton.onClick, each with a label showing its name.
+		/// </summary>
+		public static void Buttons(params GameObject[] buttons)
+		{
+			foreach (GameObject bt in buttons)
+			{
+				bt.AddComponent<UIButton>();
+				if (bt.transform.childCount == 0)
+					Build.Child<UILabel>(bt, "Label").text = bt.name;
+			}
+		}
+
+		public static void RegisterPrefabs()
+		{
+			MainWinView main = Build.Fill(View<MainWinView>(WindowName.MainWin));
+			Buttons(main.quickPlayBt, main.storyMode, main.league, main.moreGames);
+			Build.Fill(View<ExitView>(WindowName.ExitWin));
+			Build.Fill(View<SettingView>(WindowName.SettingWin));
+			Build.Fill(View<SaleView>(WindowName.SaleWin));
+			Build.Fill(View<GarageView>(WindowName.GarageWin));
+
+			for (int i = 0; i < 8; i++)
+				Car(i);
+			for (int id = 1; id <= 10; id++)
+				foreach (string part in new[] { "Wheel", "Vent", "Or" })
+					Engine.RegisterResource("Parts/" + part + id, new GameObject(part + id));
+			string[] textures = { "YanTexture/huoyan0", "WuQi/wuqi0" };
+			foreach (string path in textures)
+				for (int id = 1; id <= 10; id++)
+					Engine.RegisterResource(path + id, new Texture2D(1, 1) { name = path + id });
+		}
+
+		/// <summary>
+		/// Cars/Car0N: the car with its setup, engine, four wheels, part slots, flames and body.
+		/// </summary>
+		static void Car(int idx)
+		{
+			GameObject car = new GameObject("Car0" + (idx + 1));
+			car.tag = "Car";
+			car.layer = LayerMask.NameToLayer("Car");
+			Rigidbody rb = car.AddComponent<Rigidbody>();
+			rb.mass = 100 + 20 * idx;
+			rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+			SphereCollider body = car.AddComponent<SphereCollider>();
+			body.center = new Vector3(0, 1, 0);
+			body.radius = 1;
+
+			RGKCar_Setup setup = car.AddComponent<RGKCar_Setup>();
+			car.AddComponent<RGKCar_Engine>();
+			setup.carIndex = idx;
+			setup.carSize = idx >= 6 ? CarSize.Big : CarSize.Small;
+			setup.Wheels = new RGKCar_Wheel[4];
+			for (int i = 0; i < 4; i++)
+			{
+				setup.Wheels[i] = Build.Child(car, "Wheel" + i).AddComponent<RGKCar_Wheel>();
+				setup.Wheels[i].transform.localPosition = new Vector3(i % 2 == 0 ? -0.9f : 0.9f, 0.4f, i < 2 ? 1.2f : -1.2f);
+			}
+			setup.ventSlot = Build.Child(car, "Vent").transform;
+			setup.ornamentSlot = Build.Child(car, "Ornament").transform;
+			setup.engineFire = Build.Child(car, "EngineFire");
+			setup.engineFire.AddComponent<Renderer>();
+			setup.boostFire = Build.Child(car, "BoostFire");
+			setup.boostFire.AddComponent<Renderer>();
+			setup.boostFire.AddComponent<LoadFireTexture>();
+			setup.skidMarks = Build.Child(car, "SkidMarks");
+			setup.skidMarks.SetActive(false);
+			setup.carHeadPos = Build.Child(car, "Head").transform;
+			setup.carHeadPos.localPosition = new Vector3(0, 0.6f, 2);
+			setup.centerOfMass = new Vector3(0, 0.5f, 0);
+
+			GameObject bodyModel = Build.Child(car, "Body");
+			bodyModel.AddComponent<Renderer>();
+			bodyModel.AddComponent<SetCarMainColor>();
+
+			Engine.RegisterResource("Cars/Car0" + (idx + 1), car);
+		}
+	}
+}
