@@ -97,7 +97,7 @@ namespace GameHost
 			Build.Fill(View<ExitView>(WindowName.ExitWin));
 			Build.Fill(View<SettingView>(WindowName.SettingWin));
 			Build.Fill(View<SaleView>(WindowName.SaleWin));
-			Build.Fill(View<GarageView>(WindowName.GarageWin));
+			Garage();
 
 			for (int i = 0; i < 8; i++)
 				Car(i);
@@ -108,6 +108,41 @@ namespace GameHost
 			foreach (string path in textures)
 				for (int id = 1; id <= 10; id++)
 					Engine.RegisterResource(path + id, new Texture2D(1, 1) { name = path + id });
+		}
+
+		/// <summary>
+		/// UI/GarageWin: six tabs, each a ShopItemsCollect of one CarItemType with an item a part,
+		/// and the arrows that step the preview.
+		/// </summary>
+		static void Garage()
+		{
+			GarageView garage = View<GarageView>(WindowName.GarageWin);
+			int[] counts = { 8, 10, 10, 10, 10, 10 };
+			garage.content = new GameObject[6];
+			garage.itemsCollects = new ShopItemsCollect[6];
+			for (int t = 0; t < 6; t++)
+			{
+				ShopItemsCollect tab = Build.Child<ShopItemsCollect>(garage.gameObject, "content" + t);
+				tab.itemType = (CarItemType)t;
+				tab.carItems = new ShopItem[counts[t]];
+				bool fromOne = tab.itemType == CarItemType.Wheel || tab.itemType == CarItemType.Vent || tab.itemType == CarItemType.Or;
+				for (int i = 0; i < counts[t]; i++)
+				{
+					ShopItem item = Build.Child<ShopItem>(tab.gameObject, "carItems" + i);
+					item.itemType = tab.itemType;
+					item.idx = fromOne ? i + 1 : i;
+					item.state[1].AddComponent<UILabel>();
+					Build.Child(item.gameObject, "Selectd");
+					tab.carItems[i] = item;
+				}
+				garage.content[t] = tab.gameObject;
+				garage.itemsCollects[t] = tab;
+			}
+			Build.Fill(garage);
+			GameObject left = Build.Child(garage.gameObject, "leftBt"), right = Build.Child(garage.gameObject, "rightBt");
+			Buttons(left, right);
+			left.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeLeft"));
+			right.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeRight"));
 		}
 
 		/// <summary>

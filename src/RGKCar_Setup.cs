@@ -55,25 +55,35 @@ public class RGKCar_Setup : MonoBehaviour
 	/// </summary>
 	public void SetUpCar(int wheelID, int ventID, int orID, bool isPlayer)
 	{
-		CSVData data = CSVData.instance;
-		CarItemData car = data.carItemData[carIndex];
-		TyreData tyre = data.tyreData[wheelID - 1];
-		RocketData vent = data.rocketData[ventID - 1];
-		carBlood = car.hp + tyre.hp + vent.hp;
-		maxFuel = car.max_fuel + tyre.max_fuel + vent.max_fuel;
-		EngineData.LimitSpeedTo = car.speed + tyre.speed + vent.speed;
-		if (orID >= 1)
-		{
-			DecorData decor = data.decorData[orID - 1];
-			carBlood += decor.hp;
-			maxFuel += decor.max_fuel;
-			EngineData.LimitSpeedTo += decor.speed;
-		}
-		EngineData.LimitNoSpeedTo = EngineData.LimitSpeedTo * 1.3f;
-		initFuel = Mathf.Min(car.init_fuel, maxFuel);
+		float[] stats = GetStats(carIndex, wheelID, ventID, orID);
+		carBlood = stats[0];
+		EngineData.LimitSpeedTo = stats[1];
+		EngineData.LimitNoSpeedTo = stats[1] * 1.3f;
+		maxFuel = stats[2];
+		initFuel = Mathf.Min(CSVData.instance.carItemData[carIndex].init_fuel, maxFuel);
 		SetUpShowingCar(wheelID, ventID, orID, true);
 		ChageBoostFireID(isPlayer ? Singleton<GameDataManager>.Instance.playerData.fireID : 0);
 		SetCenterOfMass();
+	}
+
+	/// <summary>
+	/// Health, top speed and fuel tank of a car with these parts: the sums of their rows.
+	/// </summary>
+	public static float[] GetStats(int carIdx, int wheelID, int ventID, int orID)
+	{
+		CSVData data = CSVData.instance;
+		CarItemData car = data.carItemData[carIdx];
+		TyreData tyre = data.tyreData[wheelID - 1];
+		RocketData vent = data.rocketData[ventID - 1];
+		float[] stats = { car.hp + tyre.hp + vent.hp, car.speed + tyre.speed + vent.speed, car.max_fuel + tyre.max_fuel + vent.max_fuel };
+		if (orID >= 1)
+		{
+			DecorData decor = data.decorData[orID - 1];
+			stats[0] += decor.hp;
+			stats[1] += decor.speed;
+			stats[2] += decor.max_fuel;
+		}
+		return stats;
 	}
 
 	/// <summary>
