@@ -98,6 +98,11 @@ namespace GameHost
 			Build.Fill(View<SettingView>(WindowName.SettingWin));
 			Build.Fill(View<SaleView>(WindowName.SaleWin));
 			Garage();
+			DailyBonusView daily = View<DailyBonusView>(WindowName.DailyBonusWin);
+			RewardPopup(daily.gameObject, out daily.rewardItem);
+			Build.Fill(daily);
+			foreach (DailyItem day in daily.dailyItems)
+				Build.Add<UISprite>(day.claimedMark).spriteName = "claimed";
 
 			for (int i = 0; i < 8; i++)
 				Car(i);
@@ -143,6 +148,15 @@ namespace GameHost
 			Buttons(left, right);
 			left.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeLeft"));
 			right.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeRight"));
+		}
+
+		/// <summary>
+		/// A view's reward popup: the Reward under rewardItem, as the views look it up.
+		/// </summary>
+		static void RewardPopup(GameObject view, out Transform rewardItem)
+		{
+			rewardItem = Build.Child(view, "rewardItem").transform;
+			Build.Child<Reward>(rewardItem.gameObject, "Reward");
 		}
 
 		/// <summary>

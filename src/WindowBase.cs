@@ -27,9 +27,14 @@ public class WindowBase : MonoBehaviour
 		Register();
 	}
 
+	/// <summary>
+	/// Shows the view; a window already showing keeps its view as it is and only redraws.
+	/// </summary>
 	public virtual void Show()
 	{
 		LoadView();
+		if (isShowing)
+			return;
 		isShowing = true;
 		view.Show();
 	}

@@ -51,10 +51,10 @@ public static class World
 	}
 
 	/// <summary>
-	/// A fresh world whose player is past the tutorial, with today's bonus claimed and no sale
-	/// running unless sale is set; edit changes the record before it is saved.
+	/// A fresh world whose player is past the tutorial, with today's bonus claimed unless bonus is
+	/// set and no sale running unless sale is set; edit changes the record before it is saved.
 	/// </summary>
-	public static string SavedPlayer(Action<PlayerData> edit = null, bool sale = false)
+	public static string SavedPlayer(Action<PlayerData> edit = null, bool sale = false, bool bonus = false)
 	{
 		string dir = Fresh();
 		PlayerData p = new PlayerData();
@@ -65,7 +65,8 @@ public static class World
 			edit(p);
 		DataHelper.Save(p, Path.Combine(dir, "abf2e34b"));
 		DataHelper.Save(new PlayerGameSetting { shouldShowSale = sale }, Path.Combine(dir, "ce23dda1"));
-		Platform.SetBonusCount();
+		if (!bonus)
+			Platform.SetBonusCount();
 		return dir;
 	}
 
