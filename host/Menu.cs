@@ -103,6 +103,8 @@ namespace GameHost
 			Build.Fill(daily);
 			foreach (DailyItem day in daily.dailyItems)
 				Build.Add<UISprite>(day.claimedMark).spriteName = "claimed";
+			LuckyWheel();
+			NpcDialog();
 
 			for (int i = 0; i < 8; i++)
 				Car(i);
@@ -148,6 +150,45 @@ namespace GameHost
 			Buttons(left, right);
 			left.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeLeft"));
 			right.GetComponent<UIButton>().onClick.Add(new EventDelegate(garage, "OnChangeRight"));
+		}
+
+		/// <summary>
+		/// UI/LuckyWheelWin: three prize slots 60 apart scrolling in the window, and the spin's video
+		/// button.
+		/// </summary>
+		static void LuckyWheel()
+		{
+			LuckyWheelView wheel = View<LuckyWheelView>(WindowName.LuckyWheelWin);
+			RewardPopup(wheel.gameObject, out wheel.rewardItem);
+			wheel.items = new Transform[3];
+			for (int i = 0; i < 3; i++)
+			{
+				wheel.items[i] = Build.Child<WheelItem>(wheel.gameObject, "items" + i).transform;
+				wheel.items[i].localPosition = new Vector3(0, -60 * i, 0);
+			}
+			wheel.lightObj = Build.Child(wheel.gameObject, "lightObj");
+			Build.Add<TweenAlpha>(wheel.lightObj);
+			Build.Fill(wheel);
+			Build.Child<VideoAdBtnOfSpin>(wheel.gameObject, "spinVideoBt");
+		}
+
+		/// <summary>
+		/// Tut/NPC_Dialog: the tutorial's dialog box, its background tapped to go on, the highlight
+		/// panel with its hand, and the tip.
+		/// </summary>
+		static void NpcDialog()
+		{
+			NPCDialog dialog = new GameObject("NPC_Dialog").AddComponent<NPCDialog>();
+			dialog.content = Build.Child(dialog.gameObject, "content");
+			dialog.bgCollider = Build.Child(dialog.content, "bgCollider");
+			dialog.dialogContent = Build.Child<UILabel>(dialog.content, "dialogContent");
+			dialog.dialogContent.gameObject.AddComponent<TypewriterEffect>();
+			dialog.npcs = new UITexture[] { Build.Child<UITexture>(dialog.content, "npc0"), Build.Child<UITexture>(dialog.content, "npc1") };
+			dialog.hand = Build.Child<UISprite>(Build.Child(dialog.gameObject, "handRoot"), "hand");
+			dialog.hand.spriteName = "hand";
+			Build.Fill(dialog);
+			dialog.hand.enabled = dialog.showBg.enabled = dialog.tipBg.enabled = dialog.tipLabel.enabled = false;
+			Engine.RegisterResource("Tut/NPC_Dialog", dialog.gameObject);
 		}
 
 		/// <summary>

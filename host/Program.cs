@@ -146,6 +146,11 @@ namespace GameHost
 				else if (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName))
 					sb.Append("\n  " + where + " [" + ((UISprite)w).spriteName + "]");
 			}
+			NPCDialog dialog = (NPCDialog)UnityEngine.Object.FindObjectOfType(typeof(NPCDialog));
+			if (dialog != null)
+				foreach (UILabel label in dialog.GetComponentsInChildren<UILabel>())
+					if (label.enabled && label.text.Length > 0)
+						sb.Append("\ntutorial: " + label.text);
 			return sb.ToString();
 		}
 	}

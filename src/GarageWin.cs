@@ -126,10 +126,13 @@ public class GarageWin : WindowBase
 		}
 	}
 
-	bool[] Bought(int tab)
+	/// <summary>
+	/// The player's bought flags for one kind of item.
+	/// </summary>
+	internal static bool[] Bought(CarItemType type)
 	{
 		PlayerData p = Singleton<GameDataManager>.Instance.playerData;
-		switch ((CarItemType)tab)
+		switch (type)
 		{
 			case CarItemType.CarBody: return p.hasBoughtCar;
 			case CarItemType.Wheel: return p.hasBoughtWheel;
@@ -241,7 +244,7 @@ public class GarageWin : WindowBase
 			gdm.CoinNum -= buyCost;
 		else
 			gdm.GemNum -= buyCost;
-		Bought(currentTab)[PreviewID(currentTab)] = true;
+		Bought((CarItemType)currentTab)[PreviewID(currentTab)] = true;
 		if (currentTab == (int)CarItemType.CarBody)
 			Singleton<UIScene>.Instance.PlayBuyCarEffect();
 		gdm.Save();
