@@ -241,6 +241,31 @@ namespace GameHost
 			GameObject bodyModel = Build.Child(car, "Body");
 			bodyModel.AddComponent<Renderer>();
 			bodyModel.AddComponent<SetCarMainColor>();
+			bodyModel.AddComponent<SetCarColor>();
+			bodyModel.AddComponent<ChangeCarDieTexture>().carDieTexture = new Texture2D(1, 1) { name = "wreck" };
+
+			// What the match uses: health, weapons and the trigger that tells hits.
+			car.AddComponent<CarHealth>();
+			CarProps props = car.AddComponent<CarProps>();
+			props.shieldPos = Build.Child(car, "ShieldPos").transform;
+			props.missilePos = Build.Child(car, "MissilePos").transform;
+			props.missilePos.localPosition = new Vector3(0, 1, 2.5f);
+			GameObject trigger = Build.Child(car, "CarTrigger");
+			trigger.layer = LayerMask.NameToLayer("CarTrigger");
+			SphereCollider zone = trigger.AddComponent<SphereCollider>();
+			zone.center = new Vector3(0, 1, 0);
+			zone.radius = 1.3f;
+			zone.isTrigger = true;
+			trigger.AddComponent<CarTrigger>();
+			if (idx == 2 || idx == 5)
+			{
+				CarGearRotation gears = car.AddComponent<CarGearRotation>();
+				gears.rotation1 = Build.Child(car, "Gear1").AddComponent<Rotation>();
+				gears.rotation2 = Build.Child(car, "Gear2").AddComponent<Rotation>();
+				gears.rotation3 = Build.Child(car, "Gear3").AddComponent<Rotation>();
+			}
+			if (idx == 4 || idx == 7)
+				car.AddComponent<SetSpeed>().rotation = Build.Child(car, "Fan").AddComponent<Rotation>();
 
 			Engine.RegisterResource("Cars/Car0" + (idx + 1), car);
 		}

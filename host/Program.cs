@@ -31,10 +31,17 @@ namespace GameHost
 		public static void Start()
 		{
 			Engine.RegisterScene("UI", Menu.BuildScene);
+			Engine.RegisterScene("Game", Match.BuildScene);
 			using (Engine.BuildingAssets())
 			{
 				Menu.RegisterPrefabs();
+				Match.RegisterPrefabs();
 			}
+			// A car's hit trigger meets other cars only.
+			int carTrigger = LayerMask.NameToLayer("CarTrigger"), car = LayerMask.NameToLayer("Car");
+			for (int layer = 0; layer < 32; layer++)
+				if (layer != car)
+					Physics.IgnoreLayerCollision(carTrigger, layer);
 			Application.LoadLevel("UI");
 			Engine.Step();
 		}

@@ -1,14 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The AI's car: the FSM states steer it through these checks and moves.
+/// An AI car. Its FSM state (attacker or goalkeeper, by aiStatus) picks a move at each decision
+/// time; a move steers toward a point at targetSpeed. Positions are seen from above as (x, z):
+/// blue's door is at z = -95 and red's at z = +95, each team attacking the other's. In a death
+/// match the AI hunts the nearest rival car; in shot balls it plays the ball its team claimed. It
+/// fires its weapon when a rival is in front of it or near.
 /// </summary>
 public class AICarController : CarBase
 {
+	const float Door_Z = 95f;
+
 	internal AIType aiType;
 	internal AIStatus aiStatus;
-	internal bool aggressive;
-	internal float decisionTime;
+	internal float decisionTime = 0.35f;
 	internal float targetSpeed;
 	internal Vector2 carPos2D;
 	internal Vector2 ballPos2D;
@@ -16,21 +21,303 @@ public class AICarController : CarBase
 	internal float ballSpeed;
 	internal Vector2 myDoorPos;
 
-	public bool IsTimeToDecision() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public bool IsCarBetweenDoorBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public bool IsBallMoveToDoor() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public float GetBallDoorMDist() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void TryGoal() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void BackKickBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void AttackHitFromSide() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void Defense() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void PrepareToAttack() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void MoveToBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void CurveKickBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void DierectKickBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void SideKickBall() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public bool MoveToDoor() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void MoveToPos(Vector3 pos) { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void Ready() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void StartTutMove() { throw new System.NotImplementedException("owed to issue 8, the match"); }
+	private FSMSystem fsm;
+	private float lastDecision = float.NegativeInfinity;
+	private float nextWeaponTime;
+	private Transform ball;
+	private Vector2 rivalDoorPos;
+	private bool isTutMove;
+	private float stuckTime;
+	private float reverseUntil;
+
+	/// <summary>
+	/// Hard and hell AIs always attack.
+	/// </summary>
+	internal bool aggressive
+	{
+		get { return aiType >= AIType.Hard; }
+	}
+
+	protected override void DoUpdate()
+	{
+		if (isTutMove)
+		{
+			TutMove();
+		}
+		else if (GameManager.instance.gameState == GameState.Playing && !isDead)
+		{
+			Think();
+		}
+		base.DoUpdate();
+	}
+
+	void Think()
+	{
+		if (fsm == null)
+		{
+			fsm = new FSMSystem();
+			fsm.AddState(new AttackPlayerState(this));
+			fsm.AddState(new GoalKeeperBasicState(this));
+			fsm.SetCurrentState(aiStatus == AIStatus.GoalKeeper ? StateID.GoalKeeperBasic : StateID.AttackPlayer);
+		}
+		float side = teamColor == TeamColor.Blue ? -1 : 1;
+		myDoorPos = new Vector2(0, side * Door_Z);
+		rivalDoorPos = -myDoorPos;
+		Vector3 pos = mTransform.position;
+		carPos2D = new Vector2(pos.x, pos.z);
+		UseWeapon();
+		if (Time.time < reverseUntil)
+		{
+			// Backs off a wall it drove into, turning away.
+			throttleInput = -1;
+			steerInput = -steerInput;
+			return;
+		}
+
+		if (GameManager.instance.gameType == GameType.Deathmatch)
+		{
+			targetSpeed = carSetup.EngineData.LimitSpeedTo;
+			Transform enemy = Singleton<CarManager>.Instance.GetNearestEnemyCar(this);
+			if (enemy)
+				MoveToPos(enemy.position);
+			else
+				throttleInput = 0;
+			return;
+		}
+		FindBall();
+		if (ball == null)
+		{
+			throttleInput = 0;
+			return;
+		}
+		Vector3 ballPos = ball.position;
+		Vector3 ballVelocity = ball.rigidbody.velocity;
+		ballPos2D = new Vector2(ballPos.x, ballPos.z);
+		ballSpeed = new Vector2(ballVelocity.x, ballVelocity.z).magnitude;
+		ballDir2D = new Vector2(ballVelocity.x, ballVelocity.z).normalized;
+		fsm.Update();
+		Unstick();
+	}
+
+	/// <summary>
+	/// A car pushing against something without moving backs up for a second.
+	/// </summary>
+	void Unstick()
+	{
+		if (throttleInput > 0 && mRigidbody.velocity.sqrMagnitude < 1f)
+			stuckTime += Time.deltaTime;
+		else
+			stuckTime = 0;
+		if (stuckTime > 1f)
+		{
+			stuckTime = 0;
+			reverseUntil = Time.time + 1f;
+		}
+	}
+
+	/// <summary>
+	/// The match ball; in shot balls the nearest ball this team has not claimed yet.
+	/// </summary>
+	void FindBall()
+	{
+		if (GameManager.instance.gameType != GameType.ShotBallsMatch)
+			ball = Singleton<PitchManager>.Instance.ballTrans;
+		else if (ball == null || !ball.gameObject.active)
+			ball = Singleton<PitchManager>.Instance.FindNearestBall(mTransform, teamColor);
+	}
+
+	void UseWeapon()
+	{
+		if (Time.time < nextWeaponTime || carProps.numberOfProp <= 0)
+			return;
+		CarManager cars = Singleton<CarManager>.Instance;
+		if (cars.IsCarInFront(this) || cars.IsCarNear(this, 20f))
+		{
+			nextWeaponTime = Time.time + 2f;
+			carProps.UseCurrentProp();
+		}
+	}
+
+	public bool IsTimeToDecision()
+	{
+		if (Time.time < lastDecision + decisionTime)
+			return false;
+		lastDecision = Time.time;
+		return true;
+	}
+
+	/// <summary>
+	/// The car is on the wrong side of the ball: between the ball and the door it attacks.
+	/// </summary>
+	public bool IsCarBetweenDoorBall()
+	{
+		return Mathf.Abs(carPos2D.y - rivalDoorPos.y) < Mathf.Abs(ballPos2D.y - rivalDoorPos.y);
+	}
+
+	/// <summary>
+	/// The ball rolls toward the door this car attacks.
+	/// </summary>
+	public bool IsBallMoveToDoor()
+	{
+		return ballSpeed > 3f && Vector2.Dot(ballDir2D, (rivalDoorPos - ballPos2D).normalized) > 0.5f;
+	}
+
+	/// <summary>
+	/// How far the ball is from the car's own door, along x plus along z.
+	/// </summary>
+	public float GetBallDoorMDist()
+	{
+		return Mathf.Abs(ballPos2D.x - myDoorPos.x) + Mathf.Abs(ballPos2D.y - myDoorPos.y);
+	}
+
+	Vector3 Ground(Vector2 p)
+	{
+		return new Vector3(p.x, 0, p.y);
+	}
+
+	/// <summary>
+	/// Steers toward the point, at targetSpeed while it lies ahead and slower while it turns.
+	/// </summary>
+	void SteerTo(Vector3 target)
+	{
+		Vector3 to = target - mTransform.position;
+		to.y = 0;
+		Vector3 forward = mTransform.forward;
+		float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
+		steerInput = Mathf.Clamp(angle / 30f, -1, 1);
+		float speed = Mathf.Clamp01(targetSpeed / Mathf.Max(1, carSetup.EngineData.LimitSpeedTo));
+		throttleInput = Mathf.Abs(angle) > 90 ? speed * 0.5f : speed;
+	}
+
+	/// <summary>
+	/// Gets behind the ball and pushes it toward the rival door.
+	/// </summary>
+	public void TryGoal()
+	{
+		Vector2 toDoor = (rivalDoorPos - ballPos2D).normalized;
+		Vector2 behind = ballPos2D - toDoor * 4f;
+		if (Vector2.Dot((ballPos2D - carPos2D).normalized, toDoor) > 0.7f)
+			SteerTo(Ground(ballPos2D + toDoor));
+		else
+			SteerTo(Ground(behind));
+	}
+
+	/// <summary>
+	/// From the wrong side, circles back behind the ball.
+	/// </summary>
+	public void BackKickBall()
+	{
+		Vector2 toDoor = (rivalDoorPos - ballPos2D).normalized;
+		float side = carPos2D.x < ballPos2D.x ? -1 : 1;
+		SteerTo(Ground(ballPos2D - toDoor * 6f + new Vector2(side * 5f, 0)));
+	}
+
+	/// <summary>
+	/// Hits the ball from its side, toward the middle of the pitch's width.
+	/// </summary>
+	public void AttackHitFromSide()
+	{
+		float side = ballPos2D.x > 0 ? 1 : -1;
+		SteerTo(Ground(ballPos2D + new Vector2(side * 1.5f, 0)));
+	}
+
+	/// <summary>
+	/// Falls back between the ball and its own door.
+	/// </summary>
+	public void Defense()
+	{
+		SteerTo(Ground(ballPos2D + (myDoorPos - ballPos2D).normalized * 15f));
+	}
+
+	/// <summary>
+	/// Waits in front of the rival door for the ball coming along the side.
+	/// </summary>
+	public void PrepareToAttack()
+	{
+		SteerTo(Ground(new Vector2(ballPos2D.x * 0.3f, rivalDoorPos.y * 0.7f)));
+	}
+
+	public void MoveToBall()
+	{
+		SteerTo(Ground(ballPos2D));
+	}
+
+	/// <summary>
+	/// Meets the ball where it is going.
+	/// </summary>
+	public void CurveKickBall()
+	{
+		targetSpeed = carSetup.EngineData.LimitSpeedTo;
+		SteerTo(Ground(ballPos2D + ballDir2D * (ballSpeed * 0.3f)));
+	}
+
+	public void DierectKickBall()
+	{
+		targetSpeed = carSetup.EngineData.LimitSpeedTo;
+		SteerTo(Ground(ballPos2D));
+	}
+
+	/// <summary>
+	/// Knocks the ball out to the side, away from the door.
+	/// </summary>
+	public void SideKickBall()
+	{
+		targetSpeed = carSetup.EngineData.LimitSpeedTo;
+		float side = carPos2D.x > ballPos2D.x ? 1 : -1;
+		SteerTo(Ground(ballPos2D + new Vector2(side * 1.5f, 0)));
+	}
+
+	/// <summary>
+	/// Drives back to its post in front of its door; true once there.
+	/// </summary>
+	public bool MoveToDoor()
+	{
+		Vector2 post = myDoorPos + (rivalDoorPos - myDoorPos).normalized * 8f;
+		if ((post - carPos2D).sqrMagnitude < 16f)
+		{
+			throttleInput = 0;
+			return true;
+		}
+		targetSpeed = carSetup.EngineData.LimitSpeedTo * 0.6f;
+		SteerTo(Ground(post));
+		return false;
+	}
+
+	public void MoveToPos(Vector3 pos)
+	{
+		targetSpeed = carSetup.EngineData.LimitSpeedTo;
+		SteerTo(pos);
+	}
+
+	/// <summary>
+	/// Stands at its post facing the ball.
+	/// </summary>
+	public void Ready()
+	{
+		SteerTo(Ground(ballPos2D));
+		throttleInput = 0;
+	}
+
+	/// <summary>
+	/// The tutorial's scripted rival: drives to the player's car and stops there.
+	/// </summary>
+	public void StartTutMove()
+	{
+		isTutMove = true;
+		targetSpeed = carSetup.EngineData.LimitSpeedTo * 0.5f;
+		StartCar();
+	}
+
+	void TutMove()
+	{
+		Vector3 player = Singleton<CarManager>.Instance.playerController.mTransform.position;
+		if ((player - mTransform.position).sqrMagnitude > 15f * 15f)
+		{
+			SteerTo(player);
+			return;
+		}
+		isTutMove = false;
+		StopCar();
+		Singleton<TutorialManager>.Instance.FinishedAIMove();
+	}
 }

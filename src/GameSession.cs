@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The match's clock, halves and scores.
+/// The match's clock and scores. A match with halves splits its time in two.
 /// </summary>
 public class GameSession : MonoBehaviour
 {
@@ -15,9 +15,49 @@ public class GameSession : MonoBehaviour
 	internal int currentHalf;
 	internal int blueScores;
 	internal int redScores;
+	private float halfTime;
 
-	public void InitTime(float matchTime, bool halfMatch) { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public bool UpdateTime(float deltaTime) { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void StartSecondHalf() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void AddScores(TeamColor color) { throw new System.NotImplementedException("owed to issue 8, the match"); }
+	public void InitTime(float matchTime, bool halfMatch)
+	{
+		isHalf = halfMatch;
+		currentHalf = 1;
+		halfTime = halfMatch ? matchTime / 2 : matchTime;
+		gameTimeLeft = halfTime;
+	}
+
+	/// <summary>
+	/// Runs the clock; false once the period's time is up.
+	/// </summary>
+	public bool UpdateTime(float deltaTime)
+	{
+		gameTimeLeft = Mathf.Max(0, gameTimeLeft - deltaTime);
+		if (OnGameTimeChange != null)
+			OnGameTimeChange(gameTimeLeft);
+		return gameTimeLeft > 0;
+	}
+
+	public void StartSecondHalf()
+	{
+		currentHalf = 2;
+		gameTimeLeft = halfTime;
+	}
+
+	/// <summary>
+	/// A point against color: its door was scored on, or one of its cars was wrecked.
+	/// </summary>
+	public void AddScores(TeamColor color)
+	{
+		if (color == TeamColor.Red)
+		{
+			blueScores++;
+			if (OnScoresChange != null)
+				OnScoresChange(TeamColor.Blue, blueScores);
+		}
+		else
+		{
+			redScores++;
+			if (OnScoresChange != null)
+				OnScoresChange(TeamColor.Red, redScores);
+		}
+	}
 }

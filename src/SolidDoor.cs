@@ -1,10 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The barrier that closes a goal.
+/// The barrier that closes a goal: raised, the ball bounces off it.
 /// </summary>
 public class SolidDoor : MonoBehaviour
 {
-	public void CloseDoor() { throw new System.NotImplementedException("owed to issue 8, the match"); }
-	public void OpenDoor() { throw new System.NotImplementedException("owed to issue 8, the match"); }
+	public void CloseDoor()
+	{
+		collider.enabled = true;
+		renderer.enabled = true;
+	}
+
+	public void OpenDoor()
+	{
+		collider.enabled = false;
+		renderer.enabled = false;
+	}
 }

@@ -107,7 +107,7 @@ namespace UnityEngine
         }
         public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 
-        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Transform target) { if (target) LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 dir = worldPosition - position;

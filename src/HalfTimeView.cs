@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HalfTimeView : WindowView
+{
+	public UILabel scoresLabel;
+	public GameObject continueBt;
+}

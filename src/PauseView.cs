@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PauseView : WindowView
+{
+	public GameObject resumeBt;
+	public GameObject restartBt;
+	public GameObject menuBt;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuickPlayView : WindowView
+{
+	public SelectRulesButton rulesBt;
+	public SelectArenaButton arenaBt;
+	public GameObject playBt;
+	public GameObject backBt;
+}

@@ -1,0 +1,88 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests
+{
+	/// <summary>
+	/// Runs up to the given seconds until the condition holds.
+	/// </summary>
+	public static bool Until(System.Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += 0.5f)
+			World.Run("wait 0.5");
+		return condition();
+	}
+
+	[Fact]
+	public void AQuickPlayMatchRunsFromTheCountdownThroughAGoalAndHalfTimeToTheResult()
+	{
+		string dir = World.SavedPlayer();
+		World.Start();
+		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt\nwait 2");
+		Assert.Equal(GameType.NormalMatch, GlobalData.gameType);
+		GameManager game = GameManager.instance;
+		Assert.Equal(GameState.Stop, game.gameState);
+		Assert.True(Until(() => game.gameState == GameState.Playing, 10));
+		float clock = game.gameSession.gameTimeLeft;
+		World.Run("wait 1");
+		Assert.True(game.gameSession.gameTimeLeft < clock);
+
+		Transform ball = Singleton<PitchManager>.Instance.ballTrans;
+		int blue = game.gameSession.blueScores;
+		ball.position = new Vector3(0, 3, 98.5f);
+		World.Run("wait 0.1");
+		Assert.Equal(blue + 1, game.gameSession.blueScores);
+		Assert.True(Until(() => Singleton<Replay>.Instance.isReplay, 3));
+		Assert.Equal(GameState.Stop, game.gameState);
+		World.Run("tap replayBg");
+		Assert.False(Singleton<Replay>.Instance.isReplay);
+		Assert.True(Until(() => game.gameState == GameState.Playing, 5));
+
+		Assert.True(Until(() => World.Front == WindowName.HalfTimeWin, 60));
+		World.Run("tap continueBt\nwait 0.5");
+		Assert.Equal(WindowName.GameWin, World.Front);
+		Assert.True(Until(() => game.gameState == GameState.Playing, 5));
+		Assert.Equal(2, game.gameSession.currentHalf);
+
+		Assert.True(Until(() => World.Front == WindowName.ResultWin, 70));
+		ResultWin result = (ResultWin)Singleton<UIManager>.Instance.currentWin;
+		Assert.Equal(game.gameSession.blueScores > game.gameSession.redScores, ResultWin.win);
+		PlayerData saved = (PlayerData)DataHelper.Load(Path.Combine(dir, "abf2e34b"));
+		Assert.Equal(2000 + result.Reward, saved.coin);
+		World.Run("tap nextBt\nwait 0.5");
+		Assert.Equal(WindowName.MainWin, World.Front);
+		World.NoErrors();
+	}
+
+	[Fact]
+	public void ThePlayerDrivesWithTheJoystickBoostsAndPausesWhileTheAIGoesForTheBall()
+	{
+		World.SavedPlayer();
+		World.Start();
+		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
+		GameManager game = GameManager.instance;
+		Assert.True(Until(() => game.gameState == GameState.Playing, 12));
+		CarBase player = Singleton<CarManager>.Instance.playerController;
+		Vector3 start = player.mTransform.position;
+		World.Run("drag joystic 0 60\nwait 1.5");
+		Assert.True(player.mTransform.position.z > start.z + 5);
+		float fuel = player.boostNum;
+		World.Run("press boostBt\nwait 0.5");
+		Assert.True(player.isBoost);
+		Assert.True(player.boostNum < fuel);
+		World.Run("release boostBt\nrelease joystic");
+		Assert.False(player.isBoost);
+		Assert.NotEqual(new Vector3(0, 1.5f, 0), Singleton<PitchManager>.Instance.ballTrans.position);
+
+		World.Run("tap pauseBt\nwait 0.2");
+		Assert.Equal(WindowName.PauseWin, World.Front);
+		float clock = game.gameSession.gameTimeLeft;
+		World.Run("wait 1");
+		Assert.Equal(clock, game.gameSession.gameTimeLeft);
+		World.Run("tap resumeBt\nwait 0.5");
+		Assert.Equal(WindowName.GameWin, World.Front);
+		Assert.True(game.gameSession.gameTimeLeft < clock);
+		World.NoErrors();
+	}
+}
