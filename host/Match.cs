@@ -291,7 +291,6 @@ namespace GameHost
 			Rigidbody rb = ball.AddComponent<Rigidbody>();
 			rb.mass = 10;
 			rb.drag = 0.3f;
-			rb.isKinematic = true;
 			SphereCollider sphere = ball.AddComponent<SphereCollider>();
 			sphere.radius = 1.5f;
 			sphere.bounciness = 0.6f;

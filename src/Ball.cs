@@ -27,7 +27,7 @@ public class Ball : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Back on its spot, still until the game starts; the ball prefab starts so too.
+	/// Back on its spot after a goal or at half time, still until play starts again.
 	/// </summary>
 	void Hold()
 	{
