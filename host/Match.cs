@@ -88,6 +88,10 @@ namespace GameHost
 			}
 			Build.Fill(result);
 			Build.Child<VideoAdBtnOfResult>(result.gameObject, "doubleVideoBt");
+			LevelResultView level = View<LevelResultView>(WindowName.LevelResultWin);
+			level.starBoom = Build.Child(level.gameObject, "starBoom");
+			level.starBoom.AddComponent<ParticleSystem>();
+			Build.Fill(level);
 			Build.Fill(View<HalfTimeView>(WindowName.HalfTimeWin));
 			Build.Fill(View<PauseView>(WindowName.PauseWin));
 			QuickPlay();

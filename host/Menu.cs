@@ -105,6 +105,7 @@ namespace GameHost
 				Build.Add<UISprite>(day.claimedMark).spriteName = "claimed";
 			LuckyWheel();
 			NpcDialog();
+			StoryMode();
 
 			for (int i = 0; i < 8; i++)
 				Car(i);
@@ -170,6 +171,33 @@ namespace GameHost
 			Build.Add<TweenAlpha>(wheel.lightObj);
 			Build.Fill(wheel);
 			Build.Child<VideoAdBtnOfSpin>(wheel.gameObject, "spinVideoBt");
+		}
+
+		/// <summary>
+		/// Story mode's views: chapters, a chapter's levels, a level's info, the weapon choice.
+		/// </summary>
+		static void StoryMode()
+		{
+			StoryModeChapterView chapters = View<StoryModeChapterView>(WindowName.StoryModeChapterWin);
+			chapters.chapterItems = new GameObject[10];
+			chapters.chapterLabels = new UILabel[10];
+			for (int i = 0; i < 10; i++)
+			{
+				chapters.chapterItems[i] = Build.Child(chapters.gameObject, "chapterItems" + i);
+				chapters.chapterLabels[i] = Build.Add<UILabel>(chapters.chapterItems[i]);
+			}
+			Build.Fill(chapters);
+			StoryModeLevelView levels = View<StoryModeLevelView>(WindowName.StoryModeLevelWin);
+			RewardPopup(levels.gameObject, out levels.rewardItem);
+			Build.Fill(levels);
+			foreach (LevelItem level in levels.levelItems)
+			{
+				level.lockSprite.spriteName = "lock";
+				foreach (UISprite star in level.stars)
+					star.spriteName = "star";
+			}
+			Build.Fill(View<StoryModeInfoView>(WindowName.StoryModeInfoWin));
+			Build.Fill(View<SelectWeaponView>(WindowName.SelectWeapon));
 		}
 
 		/// <summary>

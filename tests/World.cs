@@ -91,12 +91,14 @@ public static class World
 	}
 
 	/// <summary>
-	/// Fails with the first exception a script threw in the engine's loop.
+	/// Fails with the first exception a script threw in the engine's loop, but those thrown where
+	/// known says (the game's own scripts throw there in Unity too).
 	/// </summary>
-	public static void NoErrors()
+	public static void NoErrors(string known = null)
 	{
-		if (Engine.errors.Count > 0)
-			throw new Exception("a script threw", Engine.errors[0]);
+		foreach (Exception e in Engine.errors)
+			if (known == null || !e.StackTrace.Contains(known))
+				throw new Exception("a script threw", e);
 	}
 
 	public static WindowName Front
