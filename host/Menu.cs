@@ -106,6 +106,7 @@ namespace GameHost
 			LuckyWheel();
 			NpcDialog();
 			StoryMode();
+			League();
 
 			for (int i = 0; i < 8; i++)
 				Car(i);
@@ -198,6 +199,23 @@ namespace GameHost
 			}
 			Build.Fill(View<StoryModeInfoView>(WindowName.StoryModeInfoWin));
 			Build.Fill(View<SelectWeaponView>(WindowName.SelectWeapon));
+		}
+
+		/// <summary>
+		/// The league's views: the cup menu with its free-gems video button and tab texts, the
+		/// bracket with its reward and reset popups, and the coming match.
+		/// </summary>
+		static void League()
+		{
+			LeagueMenuView menu = Build.Fill(View<LeagueMenuView>(WindowName.LeagueMenuWin));
+			VideoAdBtn video = Build.Child<VideoAdBtn>(Build.Child(menu.gameObject, "Container"), "VideoAdsBtn");
+			video.rewardType = GlobalDefine.VideoAdsRewardType.Gem;
+			Build.Child<UILabel>(video.gameObject, "LblFree");
+			GameObject tabs = Build.Child(Build.Child(menu.gameObject, "Menu"), "Tw");
+			for (int tab = 1; tab <= 2; tab++)
+				Build.Child<UILabel>(Build.Child(Build.Child(tabs, "Tab" + tab), "Tween"), "Label");
+			Build.Fill(View<ChampionShipView>(WindowName.ChampionShipWin));
+			Build.Fill(View<ChampionShipInfoView>(WindowName.ChampionShipInfoWin));
 		}
 
 		/// <summary>
