@@ -128,7 +128,8 @@ namespace GameHost
 			GameObject go = Child(parent, name);
 			if (type == typeof(GameObject))
 			{
-				// A button shows its name on a label of its own.
+				// A widget of its own, as NGUI's buttons are; a button shows its name on a label.
+				Add<UISprite>(go);
 				if (name.EndsWith("Bt") || name.EndsWith("Button"))
 					Add<UILabel>(Child(go, "Label")).text = name;
 				return go;

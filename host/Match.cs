@@ -144,6 +144,8 @@ namespace GameHost
 			view.propSpriteAnimation = Build.Child<SpriteAnimation>(view.propBt, "propAnim");
 			view.pauseBt = Build.Child(view.mainView, "pauseBt");
 			view.changeCamBt = Build.Child(view.mainView, "changeCamBt");
+			foreach (GameObject bt in new[] { view.boostBt, view.propBt, view.pauseBt, view.changeCamBt })
+				Build.Add<UISprite>(bt);
 			view.replayView = Build.Child(go, "replayView");
 			view.replayBg = Build.Child(view.replayView, "replayBg");
 			view.animShow = Build.Child(go, "animShow");

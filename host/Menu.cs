@@ -85,6 +85,8 @@ namespace GameHost
 			foreach (GameObject bt in buttons)
 			{
 				bt.AddComponent<UIButton>();
+				if (bt.GetComponent<UIWidget>() == null)
+					bt.AddComponent<UISprite>();
 				if (bt.transform.childCount == 0)
 					Build.Child<UILabel>(bt, "Label").text = bt.name;
 			}
@@ -138,6 +140,7 @@ namespace GameHost
 				for (int i = 0; i < counts[t]; i++)
 				{
 					ShopItem item = Build.Child<ShopItem>(tab.gameObject, "carItems" + i);
+					item.gameObject.AddComponent<UISprite>();
 					item.itemType = tab.itemType;
 					item.idx = fromOne ? i + 1 : i;
 					item.state[1].AddComponent<UILabel>();
@@ -193,6 +196,7 @@ namespace GameHost
 			Build.Fill(levels);
 			foreach (LevelItem level in levels.levelItems)
 			{
+				level.gameObject.AddComponent<UISprite>();
 				level.lockSprite.spriteName = "lock";
 				foreach (UISprite star in level.stars)
 					star.spriteName = "star";
@@ -235,6 +239,25 @@ namespace GameHost
 			Build.Fill(dialog);
 			dialog.hand.enabled = dialog.showBg.enabled = dialog.tipBg.enabled = dialog.tipLabel.enabled = false;
 			Engine.RegisterResource("Tut/NPC_Dialog", dialog.gameObject);
+
+			TeamInfo teams = new GameObject("TeamInfo").AddComponent<TeamInfo>();
+			teams.teams = new GameObject[3];
+			teams.logos = new UISprite[3];
+			teams.names = new UILabel[3];
+			for (int i = 0; i < 3; i++)
+			{
+				teams.teams[i] = Build.Child(teams.gameObject, "team" + i);
+				teams.logos[i] = teams.teams[i].AddComponent<UISprite>();
+				teams.names[i] = Build.Child<UILabel>(teams.teams[i], "name");
+			}
+			Engine.RegisterResource("Tut/TeamInfo", teams.gameObject);
+			Engine.RegisterResource("Tut/arrow", new GameObject("arrow"));
+			GameObject marker = new GameObject("DiBiao");
+			SphereCollider zone = marker.AddComponent<SphereCollider>();
+			zone.radius = 4;
+			zone.isTrigger = true;
+			marker.AddComponent<DiBiao>();
+			Engine.RegisterResource("DiBiao", marker);
 		}
 
 		/// <summary>

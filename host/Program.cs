@@ -134,31 +134,36 @@ namespace GameHost
 		}
 
 		/// <summary>
-		/// The window in front, and the visible labels and sprite names under it.
+		/// The window in front with its visible labels and sprite names, and what the UI shows over
+		/// the windows (the tutorial's dialog, the team choice).
 		/// </summary>
 		static string Show()
 		{
 			WindowBase win = FrontWindow();
-			if (win == null)
-				return "no window";
-			StringBuilder sb = new StringBuilder("window: " + win.winName);
-			string prefix = PathOf(win.transform) + "/";
-			foreach (UIWidget w in win.GetComponentsInChildren<UIWidget>())
+			StringBuilder sb = new StringBuilder(win == null ? "no window" : "window: " + win.winName);
+			if (win != null)
+				Widgets(sb, win.transform, "  ");
+			UIManager ui = (UIManager)UnityEngine.Object.FindObjectOfType(typeof(UIManager));
+			if (ui != null)
+				foreach (Transform overlay in ui.transform)
+					if (overlay.GetComponent<WindowBase>() == null)
+						Widgets(sb, overlay, "over: ");
+			return sb.ToString();
+		}
+
+		static void Widgets(StringBuilder sb, Transform under, string prefix)
+		{
+			int cut = PathOf(under).Length + 1;
+			foreach (UIWidget w in under.GetComponentsInChildren<UIWidget>())
 			{
 				if (!w.enabled || w.alpha <= 0)
 					continue;
-				string where = PathOf(w.transform).Substring(prefix.Length);
+				string where = PathOf(w.transform).Substring(Math.Min(cut, PathOf(w.transform).Length));
 				if (w is UILabel && ((UILabel)w).text.Length > 0)
-					sb.Append("\n  " + where + ": " + ((UILabel)w).text);
+					sb.Append("\n" + prefix + where + ": " + ((UILabel)w).text);
 				else if (w is UISprite && !string.IsNullOrEmpty(((UISprite)w).spriteName))
-					sb.Append("\n  " + where + " [" + ((UISprite)w).spriteName + "]");
+					sb.Append("\n" + prefix + where + " [" + ((UISprite)w).spriteName + "]");
 			}
-			NPCDialog dialog = (NPCDialog)UnityEngine.Object.FindObjectOfType(typeof(NPCDialog));
-			if (dialog != null)
-				foreach (UILabel label in dialog.GetComponentsInChildren<UILabel>())
-					if (label.enabled && label.text.Length > 0)
-						sb.Append("\ntutorial: " + label.text);
-			return sb.ToString();
 		}
 	}
 }

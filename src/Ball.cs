@@ -63,7 +63,7 @@ public class Ball : MonoBehaviour
 			if (car.isPlayerCar && !TutorialManager.isInTut)
 				GameManager.instance.gameWin.ShowUIState(GameStateEvent.FirstTouch);
 		}
-		if (car.isPlayerCar && TutorialManager.isInTut)
+		if (car.isPlayerCar && InTutorialMatch())
 			Singleton<TutorialManager>.Instance.HitTheBall();
 	}
 
@@ -86,8 +86,6 @@ public class Ball : MonoBehaviour
 			if (lastTouch.isPlayerCar)
 				GameManager.instance.gameWin.ShowUIState(GameStateEvent.Goal);
 		}
-		if (TutorialManager.isInTut)
-			Singleton<TutorialManager>.Instance.FinishedLevel();
 
 		Goal_Data gd = Singleton<EventManager>.Instance.eventData.goalData;
 		gd.door_team = scorer;
@@ -95,9 +93,23 @@ public class Ball : MonoBehaviour
 		gd.ball = transform;
 		GameManager.instance.gameSession.AddScores(scorer == TeamColor.Blue ? TeamColor.Red : TeamColor.Blue);
 		Singleton<EventManager>.Instance.SendEvent(GameEvent.Game_Goal);
+		// The tutorial's goal ends its match.
+		if (InTutorialMatch())
+		{
+			Singleton<TutorialManager>.Instance.FinishedLevel();
+			GameManager.instance.GameOver();
+		}
 		// In shot balls every goal takes its ball out of play.
 		if (GlobalData.gameType == GameType.ShotBallsMatch)
 			gameObject.SetActiveRecursively(false);
+	}
+
+	/// <summary>
+	/// The tutorial's match, not a rules tip shown in another match.
+	/// </summary>
+	static bool InTutorialMatch()
+	{
+		return TutorialManager.isInTut && Singleton<GameDataManager>.Instance.playerData.tutorialState == 1;
 	}
 
 	/// <summary>

@@ -129,6 +129,12 @@ public class GameManager : MonoBehaviour {
 		gameWin=(GameWin)Singleton<UIManager>.Instance.ShowWin(WindowName.GameWin);
 		gameWin.ShowGameUI(false);
 		gameWin.InitGameWin(GetMatchTime(),IsHalfMatch());
+		// The first shot-balls and the first death match explain their rules during the intro.
+		bool[] hasTut = Singleton<GameDataManager>.Instance.playerData.hasTut;
+		if(gameType==GameType.ShotBallsMatch && !hasTut[2])
+			Singleton<TutorialManager>.Instance.ShowTut(2);
+		else if(gameType==GameType.Deathmatch && !hasTut[3])
+			Singleton<TutorialManager>.Instance.ShowTut(3);
 
 
 		Singleton<CarManager>.Instance.LoadCars(gameType);

@@ -38,6 +38,8 @@ public class GarageWin : WindowBase
 	public override void Show()
 	{
 		base.Show();
+		// The garage may open first, before the menu has put the player's car on its stand.
+		Singleton<UIScene>.Instance.LoadPlayerCar();
 		if (isShowBoost)
 		{
 			isShowBoost = false;

@@ -54,6 +54,14 @@ public class JoystickController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A hidden stick points nowhere.
+    /// </summary>
+    private void OnDisable()
+    {
+        currentNPosition = Vector2.zero;
+    }
+
     public void SetVisible(bool visible)
     {
         gameObject.SetActiveRecursively(visible);

@@ -57,7 +57,7 @@ public class LuckyWheelTests
 		World.Start();
 		World.Run("tap wheelBt");
 		Assert.True(TutorialManager.isInTut);
-		Assert.Contains("tutorial: Welcome to the vegas!", World.Run("show"));
+		Assert.Contains("Welcome to the vegas!", World.Run("show"));
 		World.Run("tap bgCollider\ntap bgCollider\ntap bgCollider");
 		Assert.True(World.Player.hasTut[1]);
 		Assert.False(TutorialManager.isInTut);

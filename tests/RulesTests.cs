@@ -13,6 +13,11 @@ public class RulesTests
 		World.Run("tap arenaBt/rightBt\ntap playBt");
 		Assert.Equal(GameType.Deathmatch, GlobalData.gameType);
 		Assert.Equal(4, GlobalData.PitchIdx);
+		World.Run("wait 1");
+		Assert.Contains("这是另一个竞争规则", World.Run("show"));
+		World.Run("tap bgCollider\ntap bgCollider\ntap bgCollider\ntap bgCollider");
+		Assert.True(World.Player.hasTut[3]);
+		Assert.False(TutorialManager.isInTut);
 		Assert.True(MatchTests.Until(() => GameManager.instance.gameState == GameState.Playing, 12));
 		Assert.Null(Singleton<PitchManager>.Instance.ballTrans);
 		CarManager cars = Singleton<CarManager>.Instance;
@@ -40,6 +45,8 @@ public class RulesTests
 		World.Start();
 		World.Run("tap quickPlayBt\nwait 0.2\ntap rulesBt/rightBt\ntap playBt");
 		Assert.Equal(GameType.ShotBallsMatch, GlobalData.gameType);
+		World.Run("wait 1\ntap bgCollider\ntap bgCollider");
+		Assert.True(World.Player.hasTut[2]);
 		Assert.True(MatchTests.Until(() => GameManager.instance.gameState == GameState.Playing, 12));
 		Assert.Null(GameObject.FindObjectOfType(typeof(Delete)));
 		PitchManager pitch = Singleton<PitchManager>.Instance;
