@@ -30,7 +30,7 @@ namespace GameHost
 			{ "StoryModeChapterView.chapterItems", 10 }, { "SelectWeaponView.weaponItems", 10 },
 			{ "GameWinView.redNumSprites", 2 }, { "GameWinView.blueNumSprites", 2 },
 			{ "ShowBroken.broken", 2 }, { "ShowBroken.blood", 3 }, { "SpriteAnimation.sprites", 2 },
-			{ "NPCDialog.npcs", 2 }, { "LevelItem.stars", 3 }, { "StoryModeInfoView.missionTxts", 3 },
+			{ "NPCDialog.npcs", 2 }, { "AchievementView.dailyItems", 3 }, { "AchievementView.weeklyItems", 3 }, { "AchievementView.levelItems", 26 }, { "LevelItem.stars", 3 }, { "StoryModeInfoView.missionTxts", 3 },
 		};
 
 		/// <summary>

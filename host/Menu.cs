@@ -109,6 +109,7 @@ namespace GameHost
 			NpcDialog();
 			StoryMode();
 			League();
+			Build.Fill(View<AchievementView>(WindowName.AchievementWin));
 
 			for (int i = 0; i < 8; i++)
 				Car(i);

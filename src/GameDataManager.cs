@@ -281,6 +281,7 @@ public class GameDataManager : Singleton<GameDataManager> {
 			gameSetting = new PlayerGameSetting();
 
 		}
+		AchievementItem.RefreshQuests(playerData);
 
 
 

@@ -77,4 +77,9 @@ public class PlayerData
 	public int[] weeklyQuestType = new int[3];
 	public int[] weeklyQuestNum = new int[3];
 	public bool[] weeklyQuestGot = new bool[3];
+	/// <summary>
+	/// The day the daily quests were given and the Monday of the weekly ones' week (yyyy-MM-dd).
+	/// </summary>
+	public string dailyQuestDate = "";
+	public string weeklyQuestDate = "";
 }
