@@ -33,6 +33,10 @@ public class MenuTests
 		Assert.Equal(WindowName.SaleWin, World.Front);
 		World.Run("tap closeBt");
 		Assert.Equal(WindowName.MainWin, World.Front);
+		Platform.purchaseApproved = true;
+		World.Run("tap saleBt\ntap buyBt");
+		Assert.True(World.Player.hasBoughtCar[3]);
+		Assert.Equal(WindowName.MainWin, World.Front);
 
 		World.Run("tap settingBt");
 		Assert.Equal(WindowName.SettingWin, World.Front);

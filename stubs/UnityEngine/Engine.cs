@@ -43,7 +43,7 @@ namespace UnityEngine
         public static IDisposable BuildingAssets() { buildingAssets++; return new Scope(() => buildingAssets--); }
 
         /// <summary>Objects made inside this scope wake when it ends, after their fields are set.</summary>
-        public static IDisposable Deferred() { deferring++; return new Scope(EndDeferred); }
+        internal static IDisposable Deferred() { deferring++; return new Scope(EndDeferred); }
 
         class Scope : IDisposable
         {

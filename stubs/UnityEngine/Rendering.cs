@@ -73,9 +73,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class AudioClip : Object { }
@@ -84,11 +82,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class AnimationClip : Object
@@ -113,7 +108,6 @@ namespace UnityEngine
         public AnimationClip clip;
         public List<AnimationClip> clips = new List<AnimationClip>();
         [System.NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        [System.NonSerialized] AnimationState playing;
 
         /// <summary>The state of the clip of that name among the default clip and the added ones.</summary>
         public AnimationState this[string name]
@@ -134,17 +128,15 @@ namespace UnityEngine
             clips.Add(c);
         }
 
-        public bool isPlaying { get { return playing != null; } }
         public bool Play() { return clip && Play(clip.name); }
         public bool Play(string name)
         {
             AnimationState s = this[name];
             if (s == null) return false;
-            playing = s;
             s.enabled = true;
             return true;
         }
-        public void Stop() { playing = null; }
+        public void Stop() { }
         public void Sample() { }
     }
 
