@@ -20,6 +20,7 @@ namespace GameHost
 			Menu.Managers();
 			GameObject root = new GameObject("UIRoot");
 			root.AddComponent<UIRoot>();
+			root.AddComponent<PrefabLoader>().uiPrefab = Menu.background;
 			Build.Child(root, "UICamera").AddComponent<UICamera>();
 			GameObject uiManager = Build.Child(root, "UIManager");
 			uiManager.AddComponent<UIManager>();
@@ -55,6 +56,12 @@ namespace GameHost
 			side.transform.position = new Vector3(100, 30, 0);
 			side.AddComponent<Camera>().enabled = false;
 			side.AddComponent<LookAtBall>();
+			// The pitch-side view sits in a corner of the screen.
+			UIViewport viewport = side.AddComponent<UIViewport>();
+			viewport.topLeft = Build.Child(root, "viewTopLeft").transform;
+			viewport.topLeft.position = new Vector3(-60, 40, 10);
+			viewport.bottomRight = Build.Child(root, "viewBottomRight").transform;
+			viewport.bottomRight.position = new Vector3(-20, 10, 10);
 
 			GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
 			game.carCamera = camera;
@@ -248,7 +255,11 @@ namespace GameHost
 			shrink.duration = 100;
 			shrink.ignoreTimeScale = false;
 			info.lightTrans = light.transform;
-			Build.Child(pitch, "centreMarks").AddComponent<Delete>();
+			light.AddComponent<Renderer>();
+			light.AddComponent<SetRenderQueue>();
+			GameObject marks = Build.Child(pitch, "centreMarks");
+			marks.AddComponent<Delete>();
+			marks.AddComponent<Test>();
 			Engine.RegisterResource(name, pitch);
 		}
 

@@ -22,6 +22,7 @@ namespace GameHost
 			Managers();
 			GameObject root = new GameObject("UIRoot");
 			root.AddComponent<UIRoot>();
+			root.AddComponent<PrefabLoader>().uiPrefab = background;
 			GameObject cam = Build.Child(root, "Camera");
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
@@ -92,8 +93,15 @@ namespace GameHost
 			}
 		}
 
+		/// <summary>
+		/// The screen's background, which each scene's UI root loads under itself.
+		/// </summary>
+		internal static GameObject background;
+
 		public static void RegisterPrefabs()
 		{
+			background = new GameObject("Background");
+			background.AddComponent<UISprite>().spriteName = "background";
 			MainWinView main = Build.Fill(View<MainWinView>(WindowName.MainWin));
 			Buttons(main.quickPlayBt, main.storyMode, main.league, main.moreGames);
 			Build.Fill(View<ExitView>(WindowName.ExitWin));
