@@ -290,8 +290,8 @@ namespace GameHost
 			rb.mass = 100 + 20 * idx;
 			rb.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 			SphereCollider body = car.AddComponent<SphereCollider>();
-			body.center = new Vector3(0, 1, 0);
-			body.radius = 1;
+			body.center = new Vector3(0, 1.5f, 0);
+			body.radius = 1.5f;
 
 			RGKCar_Setup setup = car.AddComponent<RGKCar_Setup>();
 			car.AddComponent<RGKCar_Engine>();
@@ -331,8 +331,8 @@ namespace GameHost
 			GameObject trigger = Build.Child(car, "CarTrigger");
 			trigger.layer = LayerMask.NameToLayer("CarTrigger");
 			SphereCollider zone = trigger.AddComponent<SphereCollider>();
-			zone.center = new Vector3(0, 1, 0);
-			zone.radius = 1.3f;
+			zone.center = new Vector3(0, 1.5f, 0);
+			zone.radius = 1.8f;
 			zone.isTrigger = true;
 			trigger.AddComponent<CarTrigger>();
 			if (idx == 2 || idx == 5)

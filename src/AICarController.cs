@@ -186,7 +186,13 @@ public class AICarController : CarBase
 		float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
 		steerInput = Mathf.Clamp(angle / 30f, -1, 1);
 		float speed = Mathf.Clamp01(targetSpeed / Mathf.Max(1, carSetup.EngineData.LimitSpeedTo));
-		throttleInput = Mathf.Abs(angle) > 90 ? speed * 0.5f : speed;
+		// A sharp turn at speed lets off the throttle, which slows the car, so that it turns tighter.
+		float turn = Mathf.Abs(angle);
+		if (turn > 60f && mRigidbody.velocity.sqrMagnitude > 100f)
+			speed = 0;
+		else if (turn > 45f)
+			speed *= 0.4f;
+		throttleInput = speed;
 	}
 
 	/// <summary>
@@ -195,11 +201,20 @@ public class AICarController : CarBase
 	public void TryGoal()
 	{
 		Vector2 toDoor = (rivalDoorPos - ballPos2D).normalized;
-		Vector2 behind = ballPos2D - toDoor * 4f;
-		if (Vector2.Dot((ballPos2D - carPos2D).normalized, toDoor) > 0.7f)
-			SteerTo(Ground(ballPos2D + toDoor));
+		Vector2 toBall = ballPos2D - carPos2D;
+		// Lined up behind the ball, it charges through it; else it first goes round behind it.
+		if (Vector2.Dot(toBall.normalized, toDoor) > 0.95f && toBall.sqrMagnitude < 30f * 30f)
+			SteerTo(Ground(ballPos2D - toDoor));
 		else
-			SteerTo(Ground(behind));
+			SteerTo(Ground(OnPitch(ballPos2D - toDoor * 8f)));
+	}
+
+	/// <summary>
+	/// The nearest point a car can reach, inside the walls.
+	/// </summary>
+	static Vector2 OnPitch(Vector2 p)
+	{
+		return new Vector2(Mathf.Clamp(p.x, -56f, 56f), Mathf.Clamp(p.y, -91f, 91f));
 	}
 
 	/// <summary>

@@ -47,7 +47,8 @@ public class RGKCar_Engine : MonoBehaviour
 		Vector3 velocity = mRigidbody.velocity;
 		float speed = Vector3.Dot(velocity, forward);
 		float limit = setup.EngineData.LimitSpeedTo / 3.6f;
-		if (throttle > 0 && speed < limit * throttle)
+		// Braking takes over from the throttle.
+		if (throttle > 0 && brake <= 0 && speed < limit * throttle)
 			mRigidbody.AddForce(forward * (acceleration * throttle), ForceMode.Acceleration);
 		if (brake > 0)
 		{
