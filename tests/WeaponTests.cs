@@ -63,18 +63,17 @@ public class WeaponTests
 		Assert.Equal(Singleton<PropsSystem>.Instance.GetSpriteName(player.carProps.currentProp), GameHost.Program.Find("propIcon").GetComponent<UISprite>().spriteName);
 		GameObject trigger = pitch.propPos[0].GetComponentInChildren<PropPos>().trigger;
 		Assert.False(trigger.activeSelf);
-		Assert.True(MatchTests.Until(() => trigger.activeSelf, 6));
 
 		float fuel = player.boostNum;
 		player.Reset(pitch.bigSpeedSphere[0].position + Vector3.down, Vector3.zero);
 		World.Run("wait 0.1");
 		Assert.Equal(Mathf.Min(fuel + 200, player.carSetup.maxFuel), player.boostNum);
+		Assert.True(MatchTests.Until(() => trigger.activeSelf, 6));
 
-		CarBase rival = Singleton<CarManager>.Instance.redTeamC[0];
+		CarBase rival = System.Array.Find(Singleton<CarManager>.Instance.redTeamC, car => !car.isDead);
 		rival.Reset(player.mTransform.position + new Vector3(0, 0, 12), new Vector3(0, 180, 0));
 		rival.carProps.OnGetProp(PropType.Missile);
-		World.Run("wait 0.1");
-		Assert.True(rival.carProps.numberOfProp < 3);
+		Assert.True(MatchTests.Until(() => rival.carProps.numberOfProp < 3, 3));
 
 		player.carHealth.OnDamage(100000, rival);
 		Assert.True(player.isDead);

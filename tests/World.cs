@@ -20,6 +20,7 @@ public static class World
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 		Engine.Reset();
 		ResetStatics();
+		UnityEngine.Random.InitState(0);
 		return dir;
 	}
 
