@@ -50,6 +50,9 @@ public class MatchTests
 		Assert.Equal(game.gameSession.blueScores > game.gameSession.redScores, ResultWin.win);
 		PlayerData saved = (PlayerData)DataHelper.Load(Path.Combine(dir, "abf2e34b"));
 		Assert.Equal(2000 + result.Reward, saved.coin);
+		World.Run("tap doubleVideoBt");
+		Assert.Equal(2000 + 2 * result.Reward, World.Player.coin);
+		Assert.Null(GameHost.Program.Find("doubleVideoBt"));
 		World.Run("tap nextBt\nwait 0.5");
 		Assert.Equal(WindowName.MainWin, World.Front);
 		World.NoErrors();
