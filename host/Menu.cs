@@ -28,7 +28,9 @@ namespace GameHost
 			cam.AddComponent<Camera>();
 			cam.AddComponent<UICamera>().enabled = false;
 			Animation garageMove = Build.Add<Animation>(cam);
-			Build.Child(root, "UIManager").AddComponent<UIManager>();
+			GameObject uiManager = Build.Child(root, "UIManager");
+			uiManager.AddComponent<UIManager>();
+			uiManager.AddComponent<UIInfo>();
 			Build.Fill(Build.Child<VideoReward>(Build.Child(root, "VideoAds"), "VideoReward"));
 			Windows(root, windows);
 
