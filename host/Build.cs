@@ -16,21 +16,21 @@ namespace GameHost
 		/// </summary>
 		static readonly Dictionary<string, int> lengths = new Dictionary<string, int>
 		{
-			{ "GarageView.smallBt", 6 }, { "GarageView.bigBt", 6 }, { "GarageView.content", 6 },
+			{ "GarageView.smallBt", 6 }, { "GarageView.bigBt", 6 },
 			{ "GarageView.unitGO", 2 }, { "GarageView.slider_yellow", 3 }, { "GarageView.slider_red", 3 },
 			{ "GarageView.slider_blue", 3 }, { "ShopItem.state", 2 },
 			{ "DailyBonusView.dailyItems", 7 }, { "DailyItem.itemNum", 2 }, { "DailyItem.uiSprite", 2 },
 			{ "Reward.thingSprite", 2 }, { "Reward.thingNameLabel", 2 }, { "Reward.items", 2 },
-			{ "LuckyWheelView.items", 3 },
 			{ "ChampionShipView.teams", 14 }, { "ChampionShipView.lineSprites", 2 }, { "ChampionShipView.scoresLable", 14 },
 			{ "LeagueMenuView.cupsNum", 2 }, { "LeagueMenuView.menuButton", 2 },
 			{ "LevelResultView.missionTxts", 3 }, { "LevelResultView.stars", 3 }, { "LevelResultView.unStars", 3 },
 			{ "LevelResultView.redNumSprites", 2 }, { "LevelResultView.blueNumSprites", 2 },
 			{ "StoryModeLevelView.levelItems", 5 }, { "StoryModeLevelView.boxSprite", 3 },
-			{ "StoryModeChapterView.chapterItems", 10 }, { "SelectWeaponView.weaponItems", 10 },
+			{ "SelectWeaponView.weaponItems", 10 },
 			{ "GameWinView.redNumSprites", 2 }, { "GameWinView.blueNumSprites", 2 },
 			{ "ShowBroken.broken", 2 }, { "ShowBroken.blood", 3 }, { "SpriteAnimation.sprites", 2 },
-			{ "NPCDialog.npcs", 2 }, { "AchievementView.dailyItems", 3 }, { "AchievementView.weeklyItems", 3 }, { "AchievementView.levelItems", 26 }, { "LevelItem.stars", 3 }, { "StoryModeInfoView.missionTxts", 3 },
+			{ "AchievementView.dailyItems", 3 }, { "AchievementView.weeklyItems", 3 }, { "AchievementView.levelItems", 26 },
+			{ "LevelItem.stars", 3 }, { "StoryModeInfoView.missionTxts", 3 },
 		};
 
 		/// <summary>
