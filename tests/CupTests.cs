@@ -10,10 +10,7 @@ public class CupTests
 		World.Run("tap startBt");
 		Assert.True(MatchTests.Until(() => GameManager.instance != null && GameManager.instance.gameState == GameState.Playing, 12));
 		Assert.Equal(GameMode.Champion, GlobalData.gameMode);
-		Singleton<PitchManager>.Instance.ballTrans.position = new Vector3(0, 3, 98.5f);
-		World.Run("wait 0.1");
-		GameManager.instance.GameOver();
-		Assert.True(MatchTests.Until(() => World.Front == WindowName.ResultWin, 4));
+		MatchTests.EndAfterAGoal(true);
 		World.Run("tap nextBt\nwait 0.5");
 		Assert.Equal(WindowName.ChampionShipWin, World.Front);
 	}

@@ -30,10 +30,7 @@ public class StoryTests
 	{
 		PlayLevelOne();
 		World.Run("tap propBt\nwait 0.3\ntap propBt\nwait 0.3\ntap propBt");
-		Singleton<PitchManager>.Instance.ballTrans.position = new Vector3(0, 3, 98.5f);
-		World.Run("wait 0.1");
-		GameManager.instance.GameOver();
-		Assert.True(MatchTests.Until(() => World.Front == WindowName.ResultWin, 4));
+		MatchTests.EndAfterAGoal(true);
 		World.Run("tap nextBt\nwait 0.2");
 		Assert.Equal(WindowName.LevelResultWin, World.Front);
 		PlayerData p = World.Player;
@@ -52,10 +49,7 @@ public class StoryTests
 	public void ALostLevelChangesNoProgress()
 	{
 		PlayLevelOne();
-		Singleton<PitchManager>.Instance.ballTrans.position = new Vector3(0, 3, -98.5f);
-		World.Run("wait 0.1");
-		GameManager.instance.GameOver();
-		Assert.True(MatchTests.Until(() => World.Front == WindowName.ResultWin, 4));
+		MatchTests.EndAfterAGoal(false);
 		World.Run("tap nextBt\nwait 0.2");
 		Assert.Equal(0, World.Player.levelStar[0]);
 		Assert.Equal(0, World.Player.currentLevel);
