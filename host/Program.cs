@@ -23,6 +23,8 @@ namespace GameHost
 				if (answer.Length > 0)
 					Console.WriteLine(answer);
 			}
+			// The quit command and the end of input end the game as Unity's player does.
+			Application.Quit();
 		}
 
 		/// <summary>

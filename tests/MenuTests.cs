@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -14,11 +16,22 @@ public class MenuTests
 		Assert.Equal(WindowName.GarageWin, World.Front);
 		World.NoErrors();
 
-		World.SavedPlayer();
+		string dir = World.SavedPlayer();
 		World.Start();
-		World.Run("back");
+		World.Run("tap moreGames\nback");
 		Assert.True(Engine.quitting);
+		Assert.Contains("<hasShowMoreGameRedDot>true<", File.ReadAllText(Path.Combine(dir, "ce23dda1")));
 		World.NoErrors();
+	}
+
+	[Fact]
+	public void TheEndOfTheHostsInputQuitsTheGameWhichSavesOnItsWayOut()
+	{
+		string dir = World.SavedPlayer();
+		Console.SetIn(new StringReader("wait 2\ntap moreGames"));
+		GameHost.Program.Main(new string[0]);
+		Assert.True(Engine.quitting);
+		Assert.Contains("<hasShowMoreGameRedDot>true<", File.ReadAllText(Path.Combine(dir, "ce23dda1")));
 	}
 
 	[Fact]

@@ -20,6 +20,8 @@ namespace UnityEngine
             if (Engine.quitting) return;
             Engine.quitting = true;
             foreach (GameObject go in Engine.LiveObjects()) Engine.SendMessage(go, "OnApplicationQuit", null);
+            // Then every object is destroyed (OnDisable, OnDestroy), as when Unity's player ends.
+            foreach (GameObject go in Engine.roots.ToArray()) Engine.DestroyNow(go);
         }
 
         /// <summary>The folder named by UNITY_PERSISTENT_DATA_PATH, else save/ under the working directory.</summary>
