@@ -126,10 +126,9 @@ namespace GameHost
 			for (int id = 1; id <= 10; id++)
 				foreach (string part in new[] { "Wheel", "Vent", "Or" })
 					Engine.RegisterResource("Parts/" + part + id, new GameObject(part + id));
-			string[] textures = { "YanTexture/huoyan0", "WuQi/wuqi0" };
-			foreach (string path in textures)
-				for (int id = 1; id <= 10; id++)
-					Engine.RegisterResource(path + id, new Texture2D(1, 1) { name = path + id });
+			for (int id = 1; id <= 10; id++)
+				foreach (string path in new[] { "YanTexture/huoyan0" + id, "WuQi/wuqi" + id.ToString("00") })
+					Engine.RegisterResource(path, new Texture2D(1, 1) { name = path });
 		}
 
 		/// <summary>
@@ -161,6 +160,8 @@ namespace GameHost
 				garage.content[t] = tab.gameObject;
 				garage.itemsCollects[t] = tab;
 			}
+			// ShowItemInfo switches the label's parent: its own small info panel.
+			garage.itemInfoLabel = Build.Child<UILabel>(Build.Child(garage.gameObject, "itemInfo"), "itemInfoLabel");
 			Build.Fill(garage);
 			GameObject left = Build.Child(garage.gameObject, "leftBt"), right = Build.Child(garage.gameObject, "rightBt");
 			Buttons(left, right);

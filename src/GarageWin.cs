@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -40,7 +41,17 @@ public class GarageWin : WindowBase
 		base.Show();
 		// The garage may open first, before the menu has put the player's car on its stand.
 		Singleton<UIScene>.Instance.LoadPlayerCar();
-		if (isShowBoost)
+		StartCoroutine(OpenFirstTab());
+	}
+
+	/// <summary>
+	/// Waits a frame, so that the view's Start has read the equip button's label before a tab
+	/// hides that button; the tutorial's garage step (tutorialState 2) opens the ornaments too.
+	/// </summary>
+	IEnumerator OpenFirstTab()
+	{
+		yield return null;
+		if (isShowBoost || Singleton<GameDataManager>.Instance.playerData.tutorialState == 2)
 		{
 			isShowBoost = false;
 			OpenTab((int)CarItemType.Or);

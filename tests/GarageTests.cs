@@ -55,4 +55,40 @@ public class GarageTests
 		Assert.Equal(0, Singleton<UIScene>.Instance.currentCarID);
 		World.NoErrors();
 	}
+
+	[Fact]
+	public void TheFireAndOrnamentTabsBuyAndEquipWithScrewsTakenOnceEachAndWeaponTenHasItsPicture()
+	{
+		string dir = World.SavedPlayer(p => p.coin = 7000);
+		World.Start();
+		World.Run("tap garageBt\nwait 0.2\ntap smallBt4\ntap content4/carItems1\ntap buyBt\ntap equipBt");
+		World.Run("tap smallBt3\ntap content3/carItems1\ntap buyBt\ntap equipBt");
+		PlayerData saved = (PlayerData)DataHelper.Load(Path.Combine(dir, "abf2e34b"));
+		Assert.Equal(7000 - CSVData.instance.fireData[1].cost - CSVData.instance.decorData[1].cost, saved.coin);
+		Assert.Equal(1, saved.fireID);
+		Assert.Equal(2, saved.orID);
+		World.Run("tap smallBt5\ntap content5/carItems3");
+		Assert.NotNull(GameHost.Program.Find("moodBox/weapon").GetComponent<Renderer>().sharedMaterial.mainTexture);
+		World.NoErrors();
+	}
+
+	[Fact]
+	public void AnUnownedCarOpensOnItsBuyButtonAndTheResultsBoostOpensOnTheFirstOrnamentToBuy()
+	{
+		World.SavedPlayer(p => p.hasBoughtCar[0] = false);
+		World.Start();
+		World.Run("tap garageBt\nwait 0.2");
+		Assert.NotNull(GameHost.Program.Find("buyBt"));
+		World.NoErrors();
+
+		StoryTests.PlayLevelOne();
+		MatchTests.EndAfterAGoal(false);
+		World.Run("tap nextBt\nwait 0.2\ntap boostBt\nwait 0.5");
+		Assert.Equal(WindowName.GarageWin, World.Front);
+		Assert.Equal(1, Singleton<UIScene>.Instance.currentOrID);
+		Assert.NotNull(GameHost.Program.Find("buyBt"));
+		Assert.Null(GameHost.Program.Find("equipBt"));
+		Assert.Null(GameHost.Program.Find("ownBt"));
+		World.NoErrors("LevelResultView.Start");
+	}
 }

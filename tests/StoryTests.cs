@@ -6,7 +6,7 @@ public class StoryTests
 	/// <summary>
 	/// From the main menu into story level 1's match, until play starts.
 	/// </summary>
-	static void PlayLevelOne()
+	internal static void PlayLevelOne()
 	{
 		World.SavedPlayer();
 		World.Start();

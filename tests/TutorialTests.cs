@@ -45,6 +45,8 @@ public class TutorialTests
 		Assert.Equal(WindowName.LevelResultWin, World.Front);
 		World.Run("tap boostBt\nwait 0.5");
 		Assert.Equal(WindowName.GarageWin, World.Front);
+		World.Restart();
+		Assert.Equal(WindowName.GarageWin, World.Front);
 		Taps("bgCollider", 3);
 		World.Run("tap buyBt");
 		Assert.True(World.Player.hasBoughtOrnament[1]);

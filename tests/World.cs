@@ -81,6 +81,17 @@ public static class World
 	}
 
 	/// <summary>
+	/// Quits the game and starts it again on the same save.
+	/// </summary>
+	public static void Restart()
+	{
+		Application.Quit();
+		Engine.Reset();
+		ResetStatics();
+		Start();
+	}
+
+	/// <summary>
 	/// Runs host commands, one a line.
 	/// </summary>
 	public static string Run(string commands)
