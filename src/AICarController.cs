@@ -186,27 +186,43 @@ public class AICarController : CarBase
 		float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
 		steerInput = Mathf.Clamp(angle / 30f, -1, 1);
 		float speed = Mathf.Clamp01(targetSpeed / Mathf.Max(1, carSetup.EngineData.LimitSpeedTo));
-		// A sharp turn at speed lets off the throttle, which slows the car, so that it turns tighter.
+		// A sharp turn at speed lets off the throttle, which slows the car, so that it turns tighter;
+		// a slow car keeps its throttle, as it turns only while moving.
 		float turn = Mathf.Abs(angle);
-		if (turn > 60f && mRigidbody.velocity.sqrMagnitude > 100f)
+		float speedSqr = mRigidbody.velocity.sqrMagnitude;
+		if (turn > 60f && speedSqr > 100f)
 			speed = 0;
-		else if (turn > 45f)
+		else if (turn > 45f && speedSqr > 25f)
 			speed *= 0.4f;
 		throttleInput = speed;
 	}
 
 	/// <summary>
-	/// Gets behind the ball and pushes it toward the rival door.
+	/// Gets behind the ball and pushes it toward the rival door. By a wall, where no car gets
+	/// behind the ball, it banks the ball off the side wall, the end wall or both (a corner): it
+	/// aims at the door's mirror image in them, whose run-up point lies inside the walls.
 	/// </summary>
 	public void TryGoal()
 	{
-		Vector2 toDoor = (rivalDoorPos - ballPos2D).normalized;
 		Vector2 toBall = ballPos2D - carPos2D;
-		// Lined up behind the ball, it charges through it; else it first goes round behind it.
-		if (Vector2.Dot(toBall.normalized, toDoor) > 0.95f && toBall.sqrMagnitude < 30f * 30f)
-			SteerTo(Ground(ballPos2D - toDoor));
+		Vector2 toDoor = Vector2.zero, runUp = Vector2.zero;
+		// The planes the ball's centre bounces off: the walls at x = ±60 and z = ±95 less its radius.
+		float wallX = Mathf.Sign(ballPos2D.x) * 58.5f, wallZ = Mathf.Sign(ballPos2D.y) * 93.5f;
+		for (int bank = 0; bank < 4; bank++)
+		{
+			Vector2 aim = new Vector2(bank % 2 == 0 ? rivalDoorPos.x : 2 * wallX - rivalDoorPos.x, bank < 2 ? rivalDoorPos.y : 2 * wallZ - rivalDoorPos.y);
+			toDoor = (aim - ballPos2D).normalized;
+			runUp = ballPos2D - toDoor * 8f;
+			if ((OnPitch(runUp) - runUp).sqrMagnitude < 0.01f)
+				break;
+		}
+		// Lined up behind the ball, or close behind it, it curves onto the line through the ball
+		// and charges; else it first goes round behind it.
+		float lined = Vector2.Dot(toBall.normalized, toDoor);
+		if (lined > 0.95f && toBall.sqrMagnitude < 30f * 30f || lined > 0.3f && toBall.sqrMagnitude < 10f * 10f)
+			SteerTo(Ground(ballPos2D - toDoor * (toBall.magnitude * 0.5f)));
 		else
-			SteerTo(Ground(OnPitch(ballPos2D - toDoor * 8f)));
+			SteerTo(Ground(OnPitch(runUp)));
 	}
 
 	/// <summary>

@@ -24,6 +24,8 @@ public class Ball : MonoBehaviour
 	{
 		// The shot-balls row places each ball itself; a lone ball restarts at kick-off.
 		startPos = GlobalData.gameType == GameType.ShotBallsMatch ? transform.position : kickOffPos;
+		// At the second half's Go, PitchManager puts the ball back on its spot; then it is in play.
+		Singleton<EventManager>.Instance.RegisterListener(GameEvent.Game_StartSecondHalf, StartGame);
 	}
 
 	/// <summary>

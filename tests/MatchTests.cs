@@ -56,6 +56,12 @@ public class MatchTests
 		Assert.Equal(WindowName.GameWin, World.Front);
 		Assert.True(Until(() => game.gameState == GameState.Playing, 5));
 		Assert.Equal(2, game.gameSession.currentHalf);
+		World.Run("wait 8");
+		Assert.False(ball.rigidbody.isKinematic);
+		Assert.NotEqual(new Vector3(0, 1.5f, 0), ball.position);
+		CarManager cars = Singleton<CarManager>.Instance;
+		foreach (CarBase keeper in new[] { cars.blueTeamC[2], cars.redTeamC[2] })
+			Assert.True(Mathf.Abs(keeper.mTransform.position.z - ((AICarController)keeper).myDoorPos.y) < 20);
 
 		Assert.True(Until(() => World.Front == WindowName.ResultWin, 70));
 		ResultWin result = (ResultWin)Singleton<UIManager>.Instance.currentWin;
@@ -67,6 +73,26 @@ public class MatchTests
 		Assert.Null(GameHost.Program.Find("doubleVideoBt"));
 		World.Run("tap nextBt\nwait 0.5");
 		Assert.Equal(WindowName.MainWin, World.Front);
+		World.NoErrors();
+	}
+
+	[Fact]
+	public void AnAIAttackerGetsABallOffTheWallTowardTheRivalDoor()
+	{
+		World.SavedPlayer();
+		World.Start();
+		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
+		Assert.True(Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+		CarManager cars = Singleton<CarManager>.Instance;
+		foreach (CarBase car in cars.blueTeamC)
+			car.gameObject.SetActive(false);
+		cars.redTeamC[1].gameObject.SetActive(false);
+		cars.redTeamC[2].gameObject.SetActive(false);
+		Transform ball = Singleton<PitchManager>.Instance.ballTrans;
+		ball.position = new Vector3(-58.5f, 1.5f, -40);
+		ball.rigidbody.velocity = Vector3.zero;
+		cars.redTeamC[0].mTransform.position = new Vector3(-30, 0, 0);
+		Assert.True(Until(() => ball.position.z < -70, 5));
 		World.NoErrors();
 	}
 
