@@ -135,6 +135,9 @@ public class GameManager : MonoBehaviour {
 			Singleton<TutorialManager>.Instance.ShowTut(2);
 		else if(gameType==GameType.Deathmatch && !hasTut[3])
 			Singleton<TutorialManager>.Instance.ShowTut(3);
+		// The intro goes on once the player has read the tip, which clears isInTut.
+		while(TutorialManager.isInTut)
+			yield return null;
 
 
 		Singleton<CarManager>.Instance.LoadCars(gameType);

@@ -15,6 +15,8 @@ public class RulesTests
 		Assert.Equal(4, GlobalData.PitchIdx);
 		World.Run("wait 1");
 		Assert.Contains("这是另一个竞争规则", World.Run("show"));
+		World.Run("wait 15");
+		Assert.Equal(GameState.Stop, GameManager.instance.gameState);
 		World.Run("tap bgCollider\ntap bgCollider\ntap bgCollider\ntap bgCollider");
 		Assert.True(World.Player.hasTut[3]);
 		Assert.False(TutorialManager.isInTut);

@@ -26,7 +26,7 @@ public class WeaponTests
 
 		CarBase rival = Park(0, -10);
 		float full = rival.carHealth.blood;
-		World.Run("tap propBt\nwait 0.5");
+		World.Run("press propBt\nwait 0.5\nrelease propBt\nwait 0.5");
 		Assert.Equal(2, player.carProps.numberOfProp);
 		Assert.InRange(rival.carHealth.blood, full - 1100, full - 1000);
 

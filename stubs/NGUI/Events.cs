@@ -90,6 +90,7 @@ public class UICamera : MonoBehaviour
     // The object held down by Press(go, true) or a Drag, and how far the touch has moved since.
     static GameObject mHeld;
     static Vector2 mDragOffset;
+    static bool mDragged;
 
     // A tap: OnPress(true), OnPress(false), OnClick, as NGUI delivers a touch that goes down and up.
     public static bool Tap(GameObject go)
@@ -102,12 +103,15 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
+    // Letting go of the held object clicks it, as NGUI does, unless the touch was dragged.
     public static bool Press(GameObject go, bool pressed)
     {
         if (!CanSend(go)) return false;
-        if (pressed) { mHeld = go; mDragOffset = Vector2.zero; }
+        bool click = !pressed && mHeld == go && !mDragged;
+        if (pressed) { mHeld = go; mDragOffset = Vector2.zero; mDragged = false; }
         else if (mHeld == go) mHeld = null;
         Send(go, "OnPress", pressed, Vector2.zero, Vector2.zero);
+        if (click) Send(go, "OnClick", null, Vector2.zero, Vector2.zero);
         return true;
     }
 
@@ -122,6 +126,7 @@ public class UICamera : MonoBehaviour
             mDragOffset = Vector2.zero;
             Send(go, "OnPress", true, Vector2.zero, Vector2.zero);
         }
+        mDragged = true;
         mDragOffset += delta;
         Send(go, "OnDrag", delta, mDragOffset, delta);
         return true;
