@@ -74,18 +74,11 @@ namespace GameHost
 			new GameObject("Replay").AddComponent<Replay>();
 		}
 
-		static T View<T>(WindowName name) where T : WindowView
-		{
-			T view = new GameObject(name.ToString()).AddComponent<T>();
-			Engine.RegisterResource("UI/" + name, view.gameObject);
-			return view;
-		}
-
 		public static void RegisterPrefabs()
 		{
 			flagPrefab = Build.Fill(new GameObject("Flag").AddComponent<Ref>());
 			GameWin();
-			ResultWinView result = View<ResultWinView>(WindowName.ResultWin);
+			ResultWinView result = Menu.View<ResultWinView>(WindowName.ResultWin);
 			result.rows = new Result_Data[6];
 			for (int i = 0; i < 6; i++)
 			{
@@ -95,12 +88,12 @@ namespace GameHost
 			}
 			Build.Fill(result);
 			Build.Child<VideoAdBtnOfResult>(result.gameObject, "doubleVideoBt");
-			LevelResultView level = View<LevelResultView>(WindowName.LevelResultWin);
+			LevelResultView level = Menu.View<LevelResultView>(WindowName.LevelResultWin);
 			level.starBoom = Build.Child(level.gameObject, "starBoom");
 			level.starBoom.AddComponent<ParticleSystem>();
 			Build.Fill(level);
-			Build.Fill(View<HalfTimeView>(WindowName.HalfTimeWin));
-			Build.Fill(View<PauseView>(WindowName.PauseWin));
+			Build.Fill(Menu.View<HalfTimeView>(WindowName.HalfTimeWin));
+			Build.Fill(Menu.View<PauseView>(WindowName.PauseWin));
 			QuickPlay();
 			Pitch("Pitch01");
 			Pitch("Pitch02");
@@ -116,7 +109,7 @@ namespace GameHost
 		/// </summary>
 		static void QuickPlay()
 		{
-			QuickPlayView view = View<QuickPlayView>(WindowName.QuickPlayWin);
+			QuickPlayView view = Menu.View<QuickPlayView>(WindowName.QuickPlayWin);
 			view.rulesBt = Picker<SelectRulesButton>(view.gameObject, "rulesBt", "Football", "Shot balls", "Death match");
 			view.arenaBt = Picker<SelectArenaButton>(view.gameObject, "arenaBt", "Weststeel Factory", "Highland Arena", "Weststeel Factory-SP", "Highland Arena-SP");
 			view.rulesBt.arenaBts = view.arenaBt;
@@ -142,7 +135,7 @@ namespace GameHost
 		/// </summary>
 		static void GameWin()
 		{
-			GameWinView view = View<GameWinView>(WindowName.GameWin);
+			GameWinView view = Menu.View<GameWinView>(WindowName.GameWin);
 			GameObject go = view.gameObject;
 			view.mainView = Build.Child(go, "mainView");
 			view.joystic = Build.Child<JoystickController>(view.mainView, "joystic");

@@ -73,7 +73,10 @@ namespace GameHost
 			}
 		}
 
-		static T View<T>(WindowName name) where T : WindowView
+		/// <summary>
+		/// A window's view prefab UI/&lt;name&gt;, carrying its view component.
+		/// </summary>
+		internal static T View<T>(WindowName name) where T : WindowView
 		{
 			T view = new GameObject(name.ToString()).AddComponent<T>();
 			Engine.RegisterResource("UI/" + name, view.gameObject);

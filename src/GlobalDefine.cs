@@ -159,12 +159,6 @@ public enum CarSize
 	Big
 }
 
-public enum RGKCarSize
-{
-	Small,
-	Large
-}
-
 public enum Quality
 {
 	Low,

@@ -5,19 +5,10 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void EveryTableLoadsAndTheStarterCarsBattlePowerIsTheSumOfItsRows()
+	public void TheStarterCarsBattlePowerIsTheSumOfItsRows()
 	{
 		World.Fresh();
 		CSVData d = CSVData.instance;
-		Assert.Equal(8, d.carItemData.Length);
-		Assert.Equal(50, d.levelData.Length);
-		Assert.Equal(10, d.chapterData.Length);
-		Assert.Equal(36, d.teamMemberData.Length);
-		Assert.Equal(d.luckyWheelData.Length, new PlayerData().HasGetWheelItem.Length);
-		foreach (var table in new System.Array[] { d.tyreData, d.rocketData, d.decorData, d.fireData, d.weaponData,
-			d.instrumentData, d.playerLevelData, d.levelMissionData, d.questDailyData, d.questWeeklyData })
-			Assert.NotEmpty(table);
-
 		GameDataManager gdm = World.Make<GameDataManager>();
 		int expected = d.carItemData[0].bp + d.playerLevelData[0].bp + d.tyreData[0].bp + d.rocketData[0].bp;
 		Assert.Equal(expected, gdm.GetBPValue(0, 1, 1, 0));

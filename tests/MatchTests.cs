@@ -18,7 +18,7 @@ public class MatchTests
 	/// Puts the ball into the red door (blue scores) or the blue one, ends the match as time-out
 	/// does, and waits for the result screen.
 	/// </summary>
-	public static void EndAfterAGoal(bool blueScores)
+	internal static void EndAfterAGoal(bool blueScores)
 	{
 		Singleton<PitchManager>.Instance.ballTrans.position = new Vector3(0, 3, blueScores ? 98.5f : -98.5f);
 		World.Run("wait 0.1");

@@ -59,15 +59,12 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
     public VoidDelegate onClick;
     public BoolDelegate onPress;
-    public VectorDelegate onDrag;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
     public static UIEventListener Get(GameObject go)
     {
@@ -82,7 +79,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
     }
 
     public static MouseOrTouch currentTouch = new MouseOrTouch();
@@ -97,9 +93,9 @@ public class UICamera : MonoBehaviour
     {
         if (!CanSend(go)) return false;
         if (mHeld == go) mHeld = null;
-        Send(go, "OnPress", true, Vector2.zero, Vector2.zero);
-        Send(go, "OnPress", false, Vector2.zero, Vector2.zero);
-        Send(go, "OnClick", null, Vector2.zero, Vector2.zero);
+        Send(go, "OnPress", true, Vector2.zero);
+        Send(go, "OnPress", false, Vector2.zero);
+        Send(go, "OnClick", null, Vector2.zero);
         return true;
     }
 
@@ -110,8 +106,8 @@ public class UICamera : MonoBehaviour
         bool click = !pressed && mHeld == go && !mDragged;
         if (pressed) { mHeld = go; mDragOffset = Vector2.zero; mDragged = false; }
         else if (mHeld == go) mHeld = null;
-        Send(go, "OnPress", pressed, Vector2.zero, Vector2.zero);
-        if (click) Send(go, "OnClick", null, Vector2.zero, Vector2.zero);
+        Send(go, "OnPress", pressed, Vector2.zero);
+        if (click) Send(go, "OnClick", null, Vector2.zero);
         return true;
     }
 
@@ -124,11 +120,11 @@ public class UICamera : MonoBehaviour
         {
             mHeld = go;
             mDragOffset = Vector2.zero;
-            Send(go, "OnPress", true, Vector2.zero, Vector2.zero);
+            Send(go, "OnPress", true, Vector2.zero);
         }
         mDragged = true;
         mDragOffset += delta;
-        Send(go, "OnDrag", delta, mDragOffset, delta);
+        Send(go, "OnDrag", delta, mDragOffset);
         return true;
     }
 
@@ -141,11 +137,10 @@ public class UICamera : MonoBehaviour
         return false;
     }
 
-    static void Send(GameObject go, string message, object arg, Vector2 offset, Vector2 delta)
+    static void Send(GameObject go, string message, object arg, Vector2 offset)
     {
         Vector3 p = go.transform.position;
         currentTouch.pos = new Vector2(p.x, p.y) + offset;
-        currentTouch.delta = delta;
         go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
     }
 }

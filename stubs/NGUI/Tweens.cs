@@ -1,36 +1,24 @@
 // Stand-in for the NGUI UI kit: tweens (UITweener, TweenAlpha, TweenScale, TweenPosition),
 // ActiveAnimation with the AnimationOrTween.Direction it takes, and TypewriterEffect.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+    public enum Direction { Reverse = -1, Forward = 1 }
 }
 
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1;
-    public float delay;
     public bool ignoreTimeScale = true;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
     public GameObject eventReceiver;
     public string callWhenFinished;
 
     [System.NonSerialized] float mFactor;
     [System.NonSerialized] bool mForward = true;
-    [System.NonSerialized] bool mStarted;
-    [System.NonSerialized] float mStartTime;
-
-    void OnEnable() { mStarted = false; }
-
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
-        if (!mStarted) { mStarted = true; mStartTime = time + delay; }
-        if (time < mStartTime) return;
-
         float step = duration > 0 ? delta / duration : 1;
         mFactor += mForward ? step : -step;
         // A little slack so that float sums of frame times end the tween on the frame they should.
@@ -43,7 +31,6 @@ public abstract class UITweener : MonoBehaviour
     void Finish()
     {
         enabled = false;
-        EventDelegate.Execute(onFinished);
         if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
             eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
@@ -54,14 +41,12 @@ public abstract class UITweener : MonoBehaviour
     public void Play(bool forward)
     {
         mForward = forward;
-        mStarted = false;
         enabled = true;
     }
 
     // Back to the start of the current direction (from when forward, to when reverse), applied at once.
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = mForward ? 0 : 1;
         OnUpdate(mFactor);
     }
@@ -73,22 +58,18 @@ public class TweenAlpha : UITweener
 {
     public float from = 1, to = 1;
 
-    // The widget's alpha, or the panel's when the object has no widget.
+    // The widget's alpha; 1 on an object without one.
     float CurrentAlpha()
     {
         UIWidget w = GetComponent<UIWidget>();
-        if (w != null) return w.alpha;
-        UIPanel p = GetComponent<UIPanel>();
-        return p != null ? p.alpha : 1;
+        return w != null ? w.alpha : 1;
     }
 
     protected override void OnUpdate(float factor)
     {
         float a = Mathf.Lerp(from, to, factor);
         UIWidget w = GetComponent<UIWidget>();
-        if (w != null) { w.alpha = a; return; }
-        UIPanel p = GetComponent<UIPanel>();
-        if (p != null) p.alpha = a;
+        if (w != null) w.alpha = a;
     }
 
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
@@ -139,33 +120,8 @@ public class ActiveAnimation : MonoBehaviour
     }
 }
 
-// Reveals the UILabel on its object at charsPerSecond in unscaled time; the text itself stays whole.
+// The typewriter on a label: the text shows whole here, so Reset has nothing to restart.
 public class TypewriterEffect : MonoBehaviour
 {
-    public int charsPerSecond = 20;
-
-    [System.NonSerialized] bool mReset = true;
-    [System.NonSerialized] bool mActive;
-    [System.NonSerialized] float mRevealed;
-
-    public bool isActive { get { return mActive; } }
-
-    public void Reset()
-    {
-        mReset = true;
-        mActive = true;
-    }
-
-    void Update()
-    {
-        if (mReset)
-        {
-            mReset = false;
-            mRevealed = 0;
-        }
-        UILabel label = GetComponent<UILabel>();
-        int length = label != null && label.text != null ? label.text.Length : 0;
-        if (mRevealed < length) mRevealed += Mathf.Max(1, charsPerSecond) * Time.unscaledDeltaTime;
-        mActive = mRevealed < length;
-    }
+    public void Reset() { }
 }

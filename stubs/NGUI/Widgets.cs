@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int depth;
     public int width = 100, height = 100;
 
     public float alpha
@@ -42,7 +41,6 @@ public class UIRoot : MonoBehaviour { }
 public class UIPanel : MonoBehaviour
 {
     public Vector2 clipOffset;
-    public int depth;
     public float alpha = 1;
 }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel { get { return Engine.loadedLevel; } }
-        public static string loadedLevelName { get { return Engine.loadedLevelName; } }
         public static void LoadLevel(string name) { Engine.LoadScene(name); }
         public static void LoadLevel(int index) { Engine.LoadScene(index); }
 
@@ -130,7 +129,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value); }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -164,7 +163,7 @@ namespace UnityEngine
         public static int graphicsMemorySize = 512;
     }
 
-    public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
+    public enum BlendWeights { OneBone = 1, TwoBones = 2 }
 
     public static class QualitySettings
     {

@@ -27,7 +27,6 @@ namespace UnityEngine
         static float fixedAccumulator;
         static string pendingScene;
         internal static int loadedLevel = -1;
-        internal static string loadedLevelName = "";
 
         /// <summary>Seconds of unscaled time that one Step runs.</summary>
         public static float frameTime = 0.02f;
@@ -67,7 +66,7 @@ namespace UnityEngine
             foreach (GameObject go in LiveObjects()) MarkDestroyed(go);
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); sceneOrder.Clear(); resources.Clear(); errors.Clear();
-            pendingScene = null; loadedLevel = -1; loadedLevelName = ""; quitting = false;
+            pendingScene = null; loadedLevel = -1; quitting = false;
             fixedAccumulator = 0; deferring = 0; buildingAssets = 0; deferred.Clear();
             Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload();
         }
@@ -242,7 +241,6 @@ namespace UnityEngine
                 foreach (GameObject go in roots.ToArray())
                     if (!go.keepOnLoad) DestroyNow(go);
                 loadedLevel = sceneOrder.IndexOf(name);
-                loadedLevelName = name;
                 using (Deferred()) scenes[name]();
             }
         }
@@ -322,7 +320,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            Coroutine c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, methodName = methodName };
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");

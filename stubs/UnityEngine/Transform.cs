@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self = 1 }
 
     public class Transform : Component, IEnumerable
     {
@@ -66,13 +66,6 @@ namespace UnityEngine
             yield return this;
             foreach (Transform c in new List<Transform>(children))
                 foreach (Transform d in c.SelfAndDescendants()) yield return d;
-        }
-
-        internal static string PathOf(Transform t)
-        {
-            string path = t.gameObject.name;
-            for (Transform p = t.parentInternal; p != null; p = p.parentInternal) path = p.gameObject.name + "/" + path;
-            return path;
         }
 
         public Vector3 lossyScale
