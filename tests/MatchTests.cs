@@ -15,6 +15,17 @@ public class MatchTests
 	}
 
 	/// <summary>
+	/// A player past the tutorial starts a quick-play football match and waits for play.
+	/// </summary>
+	internal static void QuickPlay()
+	{
+		World.SavedPlayer();
+		World.Start();
+		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
+		Assert.True(Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+	}
+
+	/// <summary>
 	/// Puts the ball into the red door (blue scores) or the blue one, ends the match as time-out
 	/// does, and waits for the result screen.
 	/// </summary>
@@ -79,10 +90,7 @@ public class MatchTests
 	[Fact]
 	public void AnAIAttackerGetsABallOffTheWallTowardTheRivalDoor()
 	{
-		World.SavedPlayer();
-		World.Start();
-		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
-		Assert.True(Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+		QuickPlay();
 		CarManager cars = Singleton<CarManager>.Instance;
 		foreach (CarBase car in cars.blueTeamC)
 			car.gameObject.SetActive(false);
@@ -99,11 +107,8 @@ public class MatchTests
 	[Fact]
 	public void ThePlayerDrivesWithTheJoystickBoostsAndPausesWhileTheAIGoesForTheBall()
 	{
-		World.SavedPlayer();
-		World.Start();
-		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
+		QuickPlay();
 		GameManager game = GameManager.instance;
-		Assert.True(Until(() => game.gameState == GameState.Playing, 12));
 		CarBase player = Singleton<CarManager>.Instance.playerController;
 		Vector3 start = player.mTransform.position;
 		World.Run("drag joystic 0 60\nwait 1.5");

@@ -14,10 +14,7 @@ public class WeaponTests
 	[Fact]
 	public void APlayersMissileHurtsAKilledCarRespawnsAndAShieldBlocksIt()
 	{
-		World.SavedPlayer();
-		World.Start();
-		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
-		Assert.True(MatchTests.Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+		MatchTests.QuickPlay();
 		CarBase player = Singleton<CarManager>.Instance.playerController;
 		player.StopCar();
 		player.Reset(new Vector3(0, 0.1f, -25), Vector3.zero);
@@ -50,10 +47,7 @@ public class WeaponTests
 	[Fact]
 	public void PickUpsGiveWeaponsAndBoostAndComeBackTheAIFiresAtARivalInFrontAndThePlayerRevives()
 	{
-		World.SavedPlayer();
-		World.Start();
-		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
-		Assert.True(MatchTests.Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+		MatchTests.QuickPlay();
 		CarBase player = Singleton<CarManager>.Instance.playerController;
 		PitchInfo pitch = Singleton<PitchManager>.Instance.pitchInfo;
 		player.StopCar();
@@ -86,10 +80,7 @@ public class WeaponTests
 	[Fact]
 	public void EachWeaponFiresAndEndsWithoutFault()
 	{
-		World.SavedPlayer();
-		World.Start();
-		World.Run("tap quickPlayBt\nwait 0.2\ntap playBt");
-		Assert.True(MatchTests.Until(() => GameManager.instance.gameState == GameState.Playing, 12));
+		MatchTests.QuickPlay();
 		CarBase player = Singleton<CarManager>.Instance.playerController;
 		for (PropType type = PropType.Shield; type <= PropType.TimeStop; type++)
 		{
