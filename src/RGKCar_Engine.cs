@@ -3,13 +3,19 @@ using UnityEngine;
 /// <summary>
 /// The car's engine: CarBase feeds it throttle, brake, steer and handbrake. In gear 2 with a wheel
 /// on the ground, throttle accelerates the car along its forward up to EngineData.LimitSpeedTo,
-/// brake slows it and then backs it up, and the tyres hold it from sliding sideways.
+/// brake slows it and then backs it up, and the tyres hold it from sliding sideways. Steered front
+/// wheels pull the nose of a car that its throttle pushes against something that holds it.
 /// </summary>
 public class RGKCar_Engine : MonoBehaviour
 {
 	public float acceleration = 12f;
 	public float braking = 20f;
 	public float grip = 0.2f;
+	/// <summary>
+	/// Yaw in rad/s at full steer of a car held still under throttle.
+	/// </summary>
+	public float turnWhenHeld = 3f;
+	private float heldTime;
 
 	internal float throttle;
 	internal float brake;
@@ -56,6 +62,13 @@ public class RGKCar_Engine : MonoBehaviour
 				mRigidbody.AddForce(-forward * (braking * brake), ForceMode.Acceleration);
 			else if (speed > -limit * 0.5f)
 				mRigidbody.AddForce(-forward * (acceleration * 0.5f * brake), ForceMode.Acceleration);
+		}
+		heldTime = throttle > 0 && brake <= 0 && velocity.sqrMagnitude < 1f ? heldTime + Time.fixedDeltaTime : 0;
+		if (heldTime > 0.2f && steer != 0)
+		{
+			Vector3 spin = mRigidbody.angularVelocity;
+			spin.y = steer * turnWhenHeld;
+			mRigidbody.angularVelocity = spin;
 		}
 		Vector3 side = transform.right;
 		mRigidbody.AddForce(-side * (Vector3.Dot(velocity, side) * grip), ForceMode.VelocityChange);

@@ -105,6 +105,21 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ThePlayerCarThatAWallHoldsTurnsAwayWhenSteeredAway()
+	{
+		QuickPlay();
+		CarBase player = Singleton<CarManager>.Instance.playerController;
+		player.mTransform.position = new Vector3(55, 0, 0);
+		player.mTransform.rotation = Quaternion.LookRotation(Vector3.right);
+		// The camera looks from behind the car at the ball in the middle: down drives into the wall.
+		World.Run("drag joystic 0 -60\nwait 1.5");
+		Assert.True(player.mTransform.position.x > 58);
+		World.Run("release joystic\ndrag joystic 0 60\nwait 2");
+		Assert.True(player.mTransform.position.x < 55);
+		World.NoErrors();
+	}
+
+	[Fact]
 	public void ThePlayerDrivesWithTheJoystickBoostsAndPausesWhileTheAIGoesForTheBall()
 	{
 		QuickPlay();
