@@ -21,7 +21,11 @@ namespace GameHost
 			GameObject root = new GameObject("UIRoot");
 			root.AddComponent<UIRoot>();
 			root.AddComponent<PrefabLoader>().uiPrefab = Menu.background;
-			Build.Child(root, "UICamera").AddComponent<UICamera>();
+			// The UI's camera shows one unit a pixel.
+			Camera uiCamera = Build.Add<Camera>(Build.Child(root, "UICamera"));
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = Screen.height / 2;
+			uiCamera.gameObject.AddComponent<UICamera>();
 			GameObject uiManager = Build.Child(root, "UIManager");
 			uiManager.AddComponent<UIManager>();
 			UIInfo info = uiManager.AddComponent<UIInfo>();

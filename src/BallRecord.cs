@@ -31,6 +31,7 @@ public class BallRecord : ReplayRecord {
         }
         lastRecord = currentRecord;
         currentRecord = this;
+        stop = false;
 
         // The first sample only becomes the start point; movement begins with the second.
         if (lastRecord != null) {

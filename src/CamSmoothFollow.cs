@@ -82,9 +82,8 @@ public class CamSmoothFollow : CameraFollow
         // Set the height of the camera
         targetPosion.y = currentHeight;
 
-        // The look point uses a fixed world height, not one relative to the car, so on raised
-        // ground the view tilts.
-        targetSimplePos.y = carHieght;
+        // The look point sits carHieght above the car.
+        targetSimplePos.y += carHieght;
 
         m_transform.position = targetPosion;
 

@@ -335,7 +335,7 @@ public class CarBase : MonoBehaviour
             {
                 // Turning further in one direction uses steerSpeed, returning toward centre uses
                 // the release speed; the value is in steer units per second.
-                float f = this.steer > 0 ? 1 / (this.steerSpeed + this.steerSpeedOnVel * velocity) : 1 / (this.steerReleaseSpeed + this.steerReleaseSpeedOnVel * velocity);
+                float f = this.steer > 0 ? 1 / (this.steerReleaseSpeed + this.steerReleaseSpeedOnVel * velocity) : 1 / (this.steerSpeed + this.steerSpeedOnVel * velocity);
                 // When the wheel is past the slip angle it moves back faster, which acts like
                 // automatic counter-steering.
                 if (this.steer > sa) { f *= 1 + (this.steer - sa) * this.steerCorrectionFactor; }
@@ -348,7 +348,7 @@ public class CarBase : MonoBehaviour
             }
             else if (this.steerInput > this.steer)
             {
-                float f2 = this.steer < 0 ? 1 / (this.steerSpeed + this.steerSpeedOnVel * velocity) : 1 / (this.steerReleaseSpeed + this.steerReleaseSpeedOnVel * velocity);
+                float f2 = this.steer < 0 ? 1 / (this.steerReleaseSpeed + this.steerReleaseSpeedOnVel * velocity) : 1 / (this.steerSpeed + this.steerSpeedOnVel * velocity);
                 if (this.steer < sa) { f2 *= 1 + (sa - this.steer) * this.steerCorrectionFactor; }
                 this.steer = this.steer + f2 * Time.deltaTime;
                 if (this.steerInput < this.steer)

@@ -138,9 +138,9 @@ public class CarHealth : MonoBehaviour
             //攻击者为控制玩家的赛车
             if (rival.isPlayerCar)
             {
-                // The announcement follows the running crash count for the match, and from the
-                // sixth crash on it always shows GodLike.
-                switch (rival.carData.crash)
+                // The announcement follows the current kill streak, and from the sixth kill in a
+                // row on it always shows GodLike.
+                switch (rival.carData.sucKill)
                 {
                     case 1:
                         GameManager.instance.gameWin.ShowUIState(GameStateEvent.Kill);//杀死一个
@@ -171,8 +171,7 @@ public class CarHealth : MonoBehaviour
 
         CarDie_Data carDieData = Singleton<EventManager>.Instance.eventData.dieData;
         carDieData.deadCar = this.controller;
-        // hitCar is always cleared here even when there is a rival.
-        carDieData.hitCar = null;
+        carDieData.hitCar = rival;
         Singleton<EventManager>.Instance.SendEvent(GameEvent.Match_CarDie);
 
         this.blood = 0;

@@ -256,7 +256,7 @@ public class CarManager : Singleton<CarManager>
             int carIdx;
             if (i == 0)
             {
-                carIdx = Singleton<GameDataManager>.Instance.playerData.carID;
+                carIdx = playerIdx = Singleton<GameDataManager>.Instance.playerData.carID;
                 name = UINameDefine.GetMyName(playerData.myTeamIdx);
             }
             else

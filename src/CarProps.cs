@@ -683,9 +683,9 @@ public class CarProps : MonoBehaviour
 
 	public void OnTimeStop()
 	{
-		// A repeat hit only restarts the timer; unlike ice the old TimeStopSeq is not stopped, so
-		// an earlier coroutine can end the effect sooner.
+		// A repeat hit only restarts the timer, as with ice.
 		if (isTimeStoping) {
+			StopCoroutine("TimeStopSeq");
 		} else {
 			controller.OnIce();
 			if (controller.isPlayerCar) {

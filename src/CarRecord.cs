@@ -29,6 +29,7 @@ public class CarRecord : ReplayRecord {
         }
         car.lastRecord = car.currentRecord;
         car.currentRecord = this;
+        stop = false;
         
         // The first sample for a car only seeds the chain.
         if (car.lastRecord == null)

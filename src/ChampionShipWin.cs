@@ -69,6 +69,11 @@ public class ChampionShipWin : WindowBase
             gameView.scoresLable[i * 2 + 1].text = matchInfo[i].score2.ToString();
         }
 
+        // What an earlier Show hid comes back first: the same window shows both cups.
+        foreach (UILabel score in gameView.scoresLable)
+            score.enabled = true;
+        gameView.lineSprites[1].enabled = gameView.lineSprites[0].enabled = true;
+
         // Before the semifinal only first-round slots are filled; later-round slots and both
         // bracket lines stay hidden.
         if (position < 3)

@@ -33,6 +33,7 @@ public class GameManager : MonoBehaviour {
 		} else{
 			Debug.Log("there is a GameManager!");
 			GameObject.Destroy(gameObject);
+			return;
 		}
 		if (QualityManager.CurrentQuality==Quality.Low)
 		{
@@ -292,13 +293,12 @@ public class GameManager : MonoBehaviour {
 
 
 	IEnumerator GameOverSeq() {
-		Singleton<AudioManager>.Instance.GameOver();
-		
 		yield return null;
 
 		if(gameState == GameState.Stop)
 			yield break;
 		gameState = GameState.Stop;
+		Singleton<AudioManager>.Instance.GameOver();
 
 		Singleton<EventManager>.Instance.SendEvent (GameEvent.Game_Over);
 		// The result screen opens 2 seconds after the game-over display.

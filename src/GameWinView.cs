@@ -77,8 +77,7 @@ public class GameWinView : WindowView {
 	}
 
 	/// <summary>
-	/// Caps at 99 because only two digit sprites exist. The tens sprite is enabled here but never
-	/// disabled, so a score that drops back below 10 keeps showing its old tens digit.
+	/// Caps at 99 because only two digit sprites exist. The tens sprite shows from 10 on.
 	/// </summary>
 	public void ShowRedNum(int num){
 		if (num >99) {
@@ -97,6 +96,7 @@ public class GameWinView : WindowView {
 		}else{
 			
 			redNumSprites[0].spriteName = redNumSpriteName[num];
+			redNumSprites[1].enabled=false;
 		}
 	}
 	
@@ -161,6 +161,7 @@ public class GameWinView : WindowView {
 			blueNumSprites[1].spriteName=blueNumSpriteName[bitH];
 		}else{			
 			blueNumSprites[0].spriteName=blueNumSpriteName[num];
+			blueNumSprites[1].enabled=false;
 		}
 	}
 

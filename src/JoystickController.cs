@@ -44,7 +44,7 @@ public class JoystickController : MonoBehaviour
     private void SetPos()
     {
         touch = UICamera.currentTouch;
-        touchPos = m_parent.InverseTransformPoint(touch.pos);
+        touchPos = m_parent.InverseTransformPoint(UICamera.currentCamera.ScreenToWorldPoint(touch.pos));
         print(touchPos);
         // The stick's direction, one at the edge of halfRadius and no further.
         currentNPosition = (touchPos - _center) * _OneOverHalfRadius;

@@ -25,6 +25,7 @@ public class LeagueMenuWin : WindowBase
 		if(mediaFlag!=0){
 			jc.CallStatic("mediaLoadBanner",false);
 		}
+		jc.Dispose();
 		
 		// Each Find is repeated so a missing node under this path is skipped instead of throwing
 		// on GetComponentInChildren.

@@ -10,7 +10,7 @@ public class LookAtBall : MonoBehaviour {
 		angle.z = 0;
 		angle.y = Mathf.Clamp(angle.y, 210, 330);
 		angle.y = 270 + (angle.y - 270) * 0.5f;
-		angle.x = Mathf.Clamp(angle.x * 0.5f, 20, 60);
+		angle.x = Mathf.Clamp(angle.x, 20, 60);
 		angle.x = 40 + (angle.x - 40) * 0.5f;
 		transform.eulerAngles = angle;
 	}

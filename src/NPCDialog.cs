@@ -278,7 +278,7 @@ public class NPCDialog : MonoBehaviour
 		case LevelResult_Win_NextBT:
 		{
 			LevelResultView levelResultView = (LevelResultView)Singleton<UIManager>.Instance.GetWindowByName(WindowName.LevelResultWin).view;
-			this.target = levelResultView.boostBt.transform;
+			this.target = levelResultView.nextBt.transform;
 			num2 += 20f;
 			break;
 		}

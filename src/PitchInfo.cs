@@ -236,9 +236,9 @@ public class PitchInfo : MonoBehaviour {
 			respawnPos = redRespawnPos;
 		}
 		
-		// Scans from slot 0 and wraps; it returns only once some slot has no car near it.
-		int i=0;
-		while(Singleton<CarManager>.Instance.IsCarNearPos(respawnPos[i].position)){
+		// Scans from slot 0 for a slot with no car near it; when every slot has one, the last.
+		int i=0, tries=0;
+		while(Singleton<CarManager>.Instance.IsCarNearPos(respawnPos[i].position) && ++tries < respawnPos.Length){
 			i = (i + 1)%respawnPos.Length;
 		}
 		return respawnPos[i].position;

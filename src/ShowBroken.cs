@@ -28,18 +28,18 @@ public class ShowBroken : MonoBehaviour {
 
 	public void ShowInstantDamage(int damageLevel) {
 		for (int i = 0; i < broken.Length; i++) {
-			broken[i].alpha = 1f;
+			TweenAlpha.Begin(broken[i].gameObject, 0f, 1f);
 		}
 
 		// The clamp keeps the count inside the blood array. Level 0 still shows one sprite, and
 		// level 9 with 3 sprites shows all 3.
 		damageLevel = Mathf.Clamp(damageLevel, 1, blood.Length);
 		for (int i = 0; i < damageLevel; i++) {
-			blood[i].alpha = .5f;
+			TweenAlpha.Begin(blood[i].gameObject, 0f, .5f);
 		}
 
 		// Restarting the coroutine by name makes repeated hits push the fade back instead of
-		// stacking several fades.
+		// stacking several fades; the alphas above replace a fade still running.
 		StopCoroutine("Hide");
 		StartCoroutine("Hide");
 	}

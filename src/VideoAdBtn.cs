@@ -133,9 +133,9 @@ public class VideoAdBtn : MonoBehaviour {
              if (PlayerPrefs.HasKey(str)) {
                  curCount = PlayerPrefs.GetInt(str);
              }
-             // The claim is refused once the stored count goes past 10. The toast says the daily
+             // The claim is refused once the stored count reaches 10. The toast says the daily
              // claim limit has been reached.
-             if(curCount > 10) {
+             if(curCount >= 10) {
 				 toastText("每天只能领取十次，请明天再来!!");
                  return;
              }

@@ -28,7 +28,9 @@ public class VideoAdBtnOfResult : VideoAdBtn {
         // by the result screen.
         VideoAdsManager.Instance.RewardDlg.ShowReward(false, rewardSprite.spriteName, "+"+_resultWin.Reward*2);
         Singleton<GameDataManager>.Instance.CoinNum += _resultWin.Reward;
-        // Hides itself so the doubling can be claimed only once per result screen.
+        // Hides itself and leaves the manager so the doubling can be claimed only once per result
+        // screen.
         gameObject.SetActiveRecursively(false);
+        VideoAdsManager.Instance.UnregisterBtn(this);
     }
 }

@@ -291,7 +291,8 @@ public class VideoAdsManager : MonoBehaviour
 
         for (int i = 0; i < videoBtns.Count; i++)
         {
-            videoBtns[i].OnWatchVideoAdsFinished();
+            if (videoBtns[i].rewardType == type)
+                videoBtns[i].OnWatchVideoAdsFinished();
         }
     }
 

@@ -43,6 +43,7 @@ public class CupTests
 		Assert.Equal(coin + 2000, World.Player.coin);
 		Assert.Equal(1, World.Player.cup1);
 		Assert.Contains("No. 1", World.Run("show"));
+		Assert.True(GameHost.Program.Find("lineSprites1").GetComponent<UISprite>().enabled);
 		Assert.Null(GameHost.Program.Find("nextBt"));
 		World.Run("tap backBt\nwait 0.2\ntap menuButton0\nwait 0.2");
 		Assert.Equal(coin + 2000, World.Player.coin);

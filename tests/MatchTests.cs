@@ -127,6 +127,7 @@ public class MatchTests
 		CarBase player = Singleton<CarManager>.Instance.playerController;
 		Vector3 start = player.mTransform.position;
 		World.Run("drag joystic 0 60\nwait 1.5");
+		Assert.Equal(new Vector2(0, 1), game.gameWin.gameView.joystic.currentNPosition);
 		Assert.True(player.mTransform.position.z > start.z + 5);
 		float fuel = player.boostNum;
 		World.Run("press boostBt\nwait 0.5");
@@ -144,6 +145,13 @@ public class MatchTests
 		World.Run("tap resumeBt\nwait 0.5");
 		Assert.Equal(WindowName.GameWin, World.Front);
 		Assert.True(game.gameSession.gameTimeLeft < clock);
+
+		// The camera behind the car looks up at it when the car is high above the ground.
+		World.Run("tap changeCamBt\nwait 1");
+		Assert.Equal(CameraFollowType.SmoothFollow, Singleton<CameraManager>.Instance.curFollowType);
+		player.mTransform.position += new Vector3(0, 12, 0);
+		World.Run("wait 0.05");
+		Assert.True(Camera.main.transform.forward.y > 0);
 		World.NoErrors();
 	}
 }

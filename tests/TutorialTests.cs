@@ -43,7 +43,8 @@ public class TutorialTests
 
 		World.Run("tap nextBt");
 		Assert.Equal(WindowName.LevelResultWin, World.Front);
-		World.Run("tap boostBt\nwait 0.5");
+		Assert.NotNull(GameHost.Program.Find("showPanel/nextBt"));
+		World.Run("tap nextBt\nwait 0.5");
 		Assert.Equal(WindowName.GarageWin, World.Front);
 		World.Restart();
 		Assert.Equal(WindowName.GarageWin, World.Front);

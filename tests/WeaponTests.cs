@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,7 @@ public class WeaponTests
 		Park(0, -10).carHealth.blood = 500;
 		World.Run("tap propBt\nwait 0.5");
 		Assert.True(rival.isDead);
+		Assert.Same(player, Singleton<EventManager>.Instance.eventData.dieData.hitCar);
 		Assert.Equal(1, player.carData.crash);
 		Assert.Equal("KILL01", GameHost.Program.Find("uiStateSprite2").GetComponent<UISprite>().spriteName);
 		Assert.True(MatchTests.Until(() => !rival.isDead, 11));
@@ -41,6 +43,14 @@ public class WeaponTests
 		World.Run("tap propBt\nwait 0.5");
 		Assert.Equal(before, shielded.carHealth.blood);
 		Assert.Equal(0, player.carProps.numberOfProp);
+
+		// With a living car by every red respawn slot, a red car still gets one.
+		PitchInfo pitch = Singleton<PitchManager>.Instance.pitchInfo;
+		int slot = 0;
+		foreach (CarBase car in System.Linq.Enumerable.Concat(Singleton<CarManager>.Instance.redTeamC, Singleton<CarManager>.Instance.blueTeamC))
+			if (!car.isDead && slot < pitch.redRespawnPos.Length)
+				car.mTransform.position = pitch.redRespawnPos[slot++].position;
+		Assert.True(Task.Run(() => pitch.GetRandomPos(TeamColor.Red)).Wait(5000));
 		World.NoErrors();
 	}
 
@@ -93,6 +103,15 @@ public class WeaponTests
 		}
 		World.Run("wait 7");
 		Assert.False(player.carProps.isShield || player.carProps.isSolidDoor || player.carProps.isUsingSpike);
+
+		// A second time stop before the first ends keeps the rival stopped for its whole length.
+		CarBase rival = System.Array.Find(Singleton<CarManager>.Instance.redTeamC, car => !car.isDead);
+		player.carProps.OnGetProp(PropType.TimeStop);
+		World.Run("tap propBt\nwait 3");
+		Assert.True(rival.carProps.isTimeStoping);
+		player.carProps.OnGetProp(PropType.TimeStop);
+		World.Run("tap propBt\nwait 3");
+		Assert.True(rival.carProps.isTimeStoping);
 		World.NoErrors();
 	}
 }

@@ -82,6 +82,8 @@ public class UICamera : MonoBehaviour
     }
 
     public static MouseOrTouch currentTouch = new MouseOrTouch();
+    // The camera of the UICamera that delivers the touch.
+    public static Camera currentCamera;
 
     // The object held down by Press(go, true) or a Drag, and how far the touch has moved since.
     static GameObject mHeld;
@@ -133,13 +135,14 @@ public class UICamera : MonoBehaviour
     {
         if (go == null || !go.activeInHierarchy) return false;
         foreach (Object o in FindObjectsOfType(typeof(UICamera)))
-            if (((UICamera)o).enabled) return true;
+            if (((UICamera)o).enabled) { currentCamera = ((UICamera)o).camera; return true; }
         return false;
     }
 
     static void Send(GameObject go, string message, object arg, Vector2 offset)
     {
-        Vector3 p = go.transform.position;
+        // The touch is in screen pixels, as NGUI gives it: where the UI camera sees the object.
+        Vector3 p = currentCamera.WorldToScreenPoint(go.transform.position);
         currentTouch.pos = new Vector2(p.x, p.y) + offset;
         go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
     }

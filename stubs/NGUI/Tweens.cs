@@ -81,6 +81,8 @@ public class TweenAlpha : UITweener
         comp.duration = duration;
         comp.PlayForward();
         comp.ResetToBeginning();
+        // A tween of no length takes its end value at once, as NGUI's does.
+        if (duration <= 0) { comp.OnUpdate(1); comp.enabled = false; }
         return comp;
     }
 }

@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
         public float orthographicSize = 1;
+        public bool orthographic;
         public Rect rect = new Rect(0, 0, 1, 1);
 
         /// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
@@ -24,13 +25,26 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Plain perspective projection onto the screen, in pixels, z the depth.</summary>
+        /// <summary>Plain projection onto the screen, in pixels, z the depth: perspective, or orthographic
+        /// with orthographicSize from the middle of the screen to its top.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 p = transform.InverseTransformDirection(position - transform.position);
+            if (orthographic)
+            {
+                float k = 0.5f * Screen.height / orthographicSize;
+                return new Vector3(Screen.width * 0.5f + p.x * k, Screen.height * 0.5f + p.y * k, p.z);
+            }
             float f = 0.5f * Screen.height / Mathf.Max(1e-4f, Mathf.Sin(fieldOfView * 0.5f * Mathf.Deg2Rad) / Mathf.Cos(fieldOfView * 0.5f * Mathf.Deg2Rad));
             float z = Mathf.Max(1e-4f, p.z);
             return new Vector3(Screen.width * 0.5f + p.x / z * f, Screen.height * 0.5f + p.y / z * f, p.z);
+        }
+
+        /// <summary>From the screen back to the world, for an orthographic camera.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float k = 2 * orthographicSize / Screen.height;
+            return transform.position + transform.rotation * new Vector3((position.x - Screen.width * 0.5f) * k, (position.y - Screen.height * 0.5f) * k, position.z);
         }
     }
 
