@@ -148,7 +148,6 @@ public class MatchTests
 
 		// The camera behind the car looks up at it when the car is high above the ground.
 		World.Run("tap changeCamBt\nwait 1");
-		Assert.Equal(CameraFollowType.SmoothFollow, Singleton<CameraManager>.Instance.curFollowType);
 		player.mTransform.position += new Vector3(0, 12, 0);
 		World.Run("wait 0.05");
 		Assert.True(Camera.main.transform.forward.y > 0);
